@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using System.Drawing;
 
 
-using S_NOTSHOWERR = FSLib.Functions.Syslog;
 
 namespace FSLib.Drawing
 {
@@ -12,8 +11,8 @@ namespace FSLib.Drawing
     {
         public class IconPair
         {
-            public Icon LargeIcon;
-            public Icon SmallIcon;
+            public System.Drawing.Icon LargeIcon;
+            public System.Drawing.Icon SmallIcon;
             public IconPair()
             { }
         }
@@ -52,15 +51,15 @@ namespace FSLib.Drawing
         [DllImport("shell32.dll")]
         public extern static int ExtractIcon(int hInst, string lpszExeFileName, int nIconIndex);
 
-        public static Icon GetIconByIndex(IntPtr parentHandler, string filename, int Index)
+        public static System.Drawing.Icon GetIconByIndex(IntPtr parentHandler, string filename, int Index)
         {
-            Icon icon;
+            System.Drawing.Icon icon;
             int x = ExtractIcon(parentHandler.ToInt32 (), filename, Index);
             if (x == 0) return null;
-            icon = Icon.FromHandle(new IntPtr(x));
+            icon = System.Drawing.Icon.FromHandle(new IntPtr(x));
             return (icon);
         }
-        public static Icon GetIcon(IntPtr _ip, string icon)
+        public static System.Drawing.Icon GetIcon(IntPtr _ip, string icon)
         {
             int i = 0;
             if (string.IsNullOrEmpty(icon)) return null;
@@ -93,12 +92,12 @@ namespace FSLib.Drawing
                 {
 
                     FileIcon.IconPair p = new FileIcon.IconPair();
-                    Icon ic = System.Drawing.Icon.FromHandle(new System.IntPtr(large[i]));
-                    p.LargeIcon = (Icon)ic.Clone();
+                    System.Drawing.Icon ic = System.Drawing.Icon.FromHandle(new System.IntPtr(large[i]));
+                    p.LargeIcon = (System.Drawing.Icon)ic.Clone();
                     FileIcon.DestroyIcon(large[i]);
 
                     ic = System.Drawing.Icon.FromHandle(new System.IntPtr(small[i]));
-                    p.SmallIcon = (Icon)ic.Clone();
+                    p.SmallIcon = (System.Drawing.Icon)ic.Clone();
                     FileIcon.DestroyIcon(small[i]);
                     ret.Add(p);
                 }

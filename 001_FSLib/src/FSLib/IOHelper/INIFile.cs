@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.IO;
 
 namespace FSLib.IOHelper
 {
@@ -7,6 +8,133 @@ namespace FSLib.IOHelper
     /// Segments are keyed by name with default Hashtable string comparison, which is
     /// case-sensitive.
     /// </summary>
+    /// <summary>
+    /// INI 文件: 由段 (INISegment) 组成, 每段由项 (INIItem) 组成
+    /// </summary>
+    public class INIFile
+    {
+        INISegments __Segments;
+        string __FileName;
+        public INIFile()
+        {
+            __Segments = new INISegments(this);
+        }
+        public INIFile(string vFileName) : this()
+        {
+            Load(vFileName);
+        }
+        public INISegments Segments
+        {
+            get
+            {
+                return __Segments;
+            }
+        }
+        public string FileName
+        {
+            get
+            {
+                return __FileName;
+            }
+        }
+        /// <summary>
+        /// Reads "[segment]" and "name=value" lines; lines starting with ';' or '#' are comments.
+        /// A missing file leaves the segments empty.
+        /// </summary>
+        public void Load(string vFileName)
+        {
+            __FileName = vFileName;
+            __Segments.Clear();
+            if (!File.Exists(vFileName)) return;
+            INISegment seg = null;
+            foreach (string l in File.ReadAllLines(vFileName))
+            {
+                string line = l.Trim();
+                if (line.Length == 0 || line[0] == ';' || line[0] == '#') continue;
+                if (line[0] == '[' && line.EndsWith("]"))
+                    seg = __Segments.Add(line.Substring(1, line.Length - 2).Trim());
+                else if (seg != null && line.IndexOf('=') > 0)
+                    seg.Items.Add(line.Substring(0, line.IndexOf('=')).Trim(), line.Substring(line.IndexOf('=') + 1).Trim());
+            }
+        }
+        public void Save()
+        {
+            Save(__FileName);
+        }
+        public void Save(string vFileName)
+        {
+            __FileName = vFileName;
+            using (StreamWriter sw = new StreamWriter(vFileName))
+            {
+                foreach (INISegment seg in __Segments.Values)
+                {
+                    sw.WriteLine("[" + seg.Name + "]");
+                    foreach (INIItem item in seg.Items.Values)
+                        sw.WriteLine(item.Name + "=" + item.Value);
+                    sw.WriteLine();
+                }
+            }
+        }
+    }
+    public class INISegment
+    {
+        INISegments __Owner;
+        string __Name;
+        INIItems __Items;
+        public INISegment(INISegments o, string vName)
+        {
+            __Owner = o;
+            __Name = vName;
+            __Items = new INIItems(this);
+        }
+        public INISegments Owner
+        {
+            get
+            {
+                return __Owner;
+            }
+        }
+        public string Name
+        {
+            get
+            {
+                return __Name;
+            }
+        }
+        public INIItems Items
+        {
+            get
+            {
+                return __Items;
+            }
+        }
+    }
+    public class INIItem
+    {
+        INIItems __Owner;
+        string __Name;
+        public INIItem(INIItems o, string vName, string vValue)
+        {
+            __Owner = o;
+            __Name = vName;
+            Value = vValue;
+        }
+        public INIItems Owner
+        {
+            get
+            {
+                return __Owner;
+            }
+        }
+        public string Name
+        {
+            get
+            {
+                return __Name;
+            }
+        }
+        public string Value;
+    }
     public class INISegments:System.Collections.DictionaryBase
     {
         INIFile __Owner;

@@ -201,4 +201,33 @@ namespace FSLib.Win32API
 		/// <summary> 父控件设置的自定义数据 </summary> 
 		public int lItemlParam;
 	}
+
+	/// <summary> 点的坐标 </summary>
+	public struct POINT
+	{
+		public int x;
+		public int y;
+	}
+
+	/// <summary> 矩形的左上角与右下角坐标 </summary>
+	public struct RECT
+	{
+		public int left;
+		public int top;
+		public int right;
+		public int bottom;
+	}
+
+	/// <summary> 工具栏按钮信息 </summary>
+	public struct TBBUTTON
+	{
+		public int iBitmap;
+		public int idCommand;
+		public byte fsState;
+		public byte fsStyle;
+		public byte bReserved1;
+		public byte bReserved2;
+		public IntPtr dwData;
+		public IntPtr iString;
+	}
 }

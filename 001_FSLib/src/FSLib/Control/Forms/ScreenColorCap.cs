@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using FSLib.Drawing.Color;
+using Color = System.Drawing.Color;
 using System.Runtime.InteropServices;
 
 namespace FSLib.Control.Forms

@@ -4,6 +4,7 @@ using Microsoft.Win32;
 
 namespace FSLib.Registry.Classes
 {
+    using Registry = Microsoft.Win32.Registry;
    public class FilTypeRegistry
     {
         /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Text;
-using JSFunction = FSLib.Functions.Syslog;
 using JSString = FSLib.Value.String.Encode;
 
 namespace FSLib.Web.Helper

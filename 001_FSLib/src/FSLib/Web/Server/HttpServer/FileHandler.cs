@@ -7,6 +7,7 @@ using System.Text.RegularExpressions;
 
 namespace FSLib.Web.Server.HttpServer
 {
+    using Cache = System.Web.Caching.Cache;
    public class FileHandler:IHttpHandler
 {
 public bool IsReusable
