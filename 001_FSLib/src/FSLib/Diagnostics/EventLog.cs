@@ -6,6 +6,9 @@ namespace FSLib.Diagnostics
     {
         public static void WriteLog(string mess, EventLogEntryType type, int eventid, short category, byte[] rawbytes, string source, string DisplayName)
         {
+            if (!System.Diagnostics.EventLog.SourceExists(source))
+                System.Diagnostics.EventLog.CreateEventSource(source, DisplayName);
+            System.Diagnostics.EventLog.WriteEntry(source, mess, type, eventid, category, rawbytes);
         }
         public static void WriteLog(string mess, EventLogEntryType type, int eventid, short category, string source, string DisplayName)
         {

@@ -22,10 +22,10 @@ namespace FSLib.Control.Effect
             // With these defaults each 25 ms tick lowers opacity by 5 from 99: 94, 89, … 4, then
             // -1 closes the form. That is 20 ticks, about half a second.
             this.TimeInterval = this._timer.Interval = 25;
-            // Both setters write the form's Opacity, so the one assigned last decides its value
-            // after construction.
-            this.EndOpacity = 99;
+            // Both setters write the form's Opacity; EndOpacity goes last so that the form stays
+            // visible until it is closed.
             this.StartOpacity = 0;
+            this.EndOpacity = 99;
             _opacitystep = 5;
             _timer.AutoReset = true;
             _timer.Enabled = false;

@@ -92,7 +92,7 @@ namespace FSLib.Control.Effect
                     tmppath = o.ToString();
                     if (Directory.Exists(tmppath))
                     {
-                        if ((LinkType & DragDropEffects.Copy) != DragDropEffects.Copy)
+                        if ((LinkType & DragDropEffects.Copy) == DragDropEffects.Copy)
                         {
                             if (PathDroped != null)
                             {

@@ -167,7 +167,7 @@ namespace FSLib.Control.Forms
             }
             g.DrawString(this.DisplayTitle, this.TextFont, Txt, StrX, StrY);
             SolidBrush BrTxt = new SolidBrush(this.BriefTextColor);
-            g.DrawString(BriefText, this.BriefTextFont, BrTxt, StrX + TxtSizeF.Height + BriefLineSpace, StrY + BriefTextIndent);
+            g.DrawString(BriefText, this.BriefTextFont, BrTxt, StrX + BriefTextIndent, StrY + TxtSizeF.Height + BriefLineSpace);
             if (_image != null)
             {
                 // The image is only shrunk, never enlarged. Each side is clamped to the control

@@ -113,6 +113,9 @@ namespace FSLib.Control.Forms
             this.Text = "屏幕颜色捕捉工具 by 林远山";
             this.TopMost = true;
             this.Load += new System.EventHandler(this.ScreenColorCap_Load);
+            this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.hok_KeyDown);
+            this.Paint += new System.Windows.Forms.PaintEventHandler(this.ScreenColorCap_Paint);
+            this.MouseEnter += new System.EventHandler(this.ScreenColorCap_MouseEnter);
             this.ResumeLayout(false);
             this.PerformLayout();
 

@@ -60,7 +60,14 @@ namespace FSLib.Control.Forms
 
         private void tmr_Tick(object sender, EventArgs e)
         {
-
+            // Only the 11 x 11 block round the pointer is copied, at its screen coordinates.
+            System.Drawing.Point p = MousePosition;
+            using (Bitmap img = new Bitmap(p.X + 6, p.Y + 6))
+            {
+                using (Graphics g = Graphics.FromImage(img))
+                    g.CopyFromScreen(p.X - 5, p.Y - 5, p.X - 5, p.Y - 5, new Size(11, 11));
+                SetData(p.X, p.Y, img);
+            }
         }
 
         private void ScreenColorCap_Load(object sender, EventArgs e)

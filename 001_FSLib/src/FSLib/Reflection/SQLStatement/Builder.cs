@@ -56,19 +56,7 @@ namespace FSLib.Reflection.SQLStatement
 
         public static string GetInsertStringFromObject(string tableName, object model)
         {
-            PropertyInfo[] props = GetPropertys(model);
-            SqlInsert insert = new SqlInsert(tableName);
-
-            foreach (var prop in props)
-            {
-                switch (prop.PropertyType.Name)
-                {
-                    case "System.Boolean":
-                        insert.AddElement(prop.Name, (bool)prop.GetValue(model, null));
-                        break;
-                }
-            }
-            return null;
+            return FSLib.Reflection.Data.DataReaderFillPropertyHelper.CreateSqlStateFromObject(model, tableName);
         }
 
         public static string GetUpdateString()
