@@ -67,7 +67,7 @@ namespace Plugins.AutoUpdate
         {
             try
             {
-                string basePath = Path.GetFullPath(Application.StartupPath).TrimEnd('\\') + @"\";
+                string basePath = Path.GetFullPath(Application.StartupPath + @"\");
                 string fullPath = Path.GetFullPath(Application.StartupPath + @"\" + fileName);
                 return fullPath.StartsWith(basePath, StringComparison.OrdinalIgnoreCase);
             }
