@@ -122,6 +122,7 @@ public class PluginTests : IDisposable
         using (FileServer server = SampleServer())
         {
             server.Files["update.ini"] = System.Text.Encoding.UTF8.GetBytes(System.Text.Encoding.UTF8.GetString(server.Files["update.ini"]).Replace("|1.0.0.1\n", "|1.0.0.0\n").Replace("MessageID=1", "MessageID=0"));
+            Ui.Whenever(() => Application.OpenForms.OfType<UpdateFound>().Any(f => { f.Close(); return true; }));
             StartHost("[autoupdate]\nCheckUpdateRate=-1\nUpdateUrl=" + server.Url + "\n");
             Assert.True(Ui.Pump(() => Status == "没有检测到更新"));
             server.Files.Remove("update.ini");
