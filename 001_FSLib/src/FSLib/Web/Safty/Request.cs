@@ -140,7 +140,7 @@ namespace FSLib.Web.Safty {
 			}
 			ReferPage = ReferPage.Substring( ReferPage.LastIndexOf( "/" ) + 1 );
 
-			if ( ReferEnable.IndexOf( "|" + ReferPage + "|" ) != -1 ) {
+			if ( ( "|" + ReferEnable + "|" ).IndexOf( "|" + ReferPage + "|" ) != -1 ) {
 				return true;
 			} else {
 				if ( ErrTer )

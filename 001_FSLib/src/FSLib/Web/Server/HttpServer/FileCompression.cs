@@ -65,7 +65,7 @@ namespace FSLib.Web.Server.HttpServer
             // extension differs from the handler's own path.
             if (string.IsNullOrEmpty(filepath) || !System.IO.File.Exists(_file = _context.Server.MapPath(_context.Server.UrlDecode(filepath))) || !HasRequestedExtension(_file))
             {
-                _response.Status = "Not Found";
+                _response.Status = "404 Not Found";
                 _response.StatusCode = 404;
                 _response.Write("HTTP/1.1 404 Not Found.");
                 _response.End();
@@ -82,7 +82,6 @@ namespace FSLib.Web.Server.HttpServer
                     break;
             }
 
-            MemoryStream memorystream = new MemoryStream();
             FileInfo cssinfo = new FileInfo(_file);
             FileStream filestream;
             byte[] bytearray;
@@ -99,17 +98,15 @@ namespace FSLib.Web.Server.HttpServer
             _usegzip = !string.IsNullOrEmpty(encoding) && (encoding.Contains("gzip"));
             if (_usegzip)
             {
-                _response.Filter = new GZipStream(memorystream, CompressionMode.Compress);
+                _response.Filter = new GZipStream(_response.Filter, CompressionMode.Compress);
                 // The encoding header is added only in this branch, so plain responses carry none.
                 _response.AddHeader("Content-encoding", "gzip");
             }
-            else
-                _response.Filter = memorystream;
             // The file's write time becomes Last-Modified for client revalidation.
             _response.Cache.SetLastModified(cssinfo.LastWriteTime);
 
             _response.OutputStream.Write(bytearray, 0, bytearray.Length);
-            _response.Close();
+            _response.End();
         }
 
         /// <summary>

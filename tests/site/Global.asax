@@ -1,0 +1,1 @@
+<%@ Application Inherits="FSLib.Web.Server.HttpServer.ApplicationManager" %>

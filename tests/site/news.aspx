@@ -1,0 +1,1 @@
+<%@ Page Language="C#" %>news <%= Request.QueryString["id"] %>
