@@ -162,6 +162,7 @@ public class WinFormsTests
         ScreenColorCap cap = new ScreenColorCap();
         cap.Show();
         Assert.True(Ui.Pump(() => cap.SelectedColor.ToArgb() == Color.Red.ToArgb()));
+        Assert.Contains(cap.Controls.OfType<Label>(), l => l.Text == "#FF0000");
         Ui.Raise(cap, "OnKeyDown", new KeyEventArgs(Keys.Space));
         Assert.Equal(DialogResult.OK, cap.DialogResult);
         Assert.True(cap.IsDisposed);
