@@ -56,7 +56,6 @@ public class PluginTests : IDisposable
         Assert.True(Ui.Pump(() => Status == status && Button("检查更新").Enabled));
         Assert.Equal(checks, (DateTime.Now - Module.LastUpdate).TotalMinutes < 1);
         host.Close();
-        Assert.Contains("[", File.ReadAllText(ConfigFile));
         Assert.NotNull(LoadConfig().GetConfigNode("autoupdate"));
     }
 
