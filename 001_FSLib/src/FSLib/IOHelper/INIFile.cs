@@ -51,10 +51,11 @@ namespace FSLib.IOHelper
             {
                 string line = l.Trim();
                 if (line.Length == 0 || line[0] == ';' || line[0] == '#') continue;
+                int eq = line.IndexOf('=');
                 if (line[0] == '[' && line.EndsWith("]"))
                     seg = __Segments.Add(line.Substring(1, line.Length - 2).Trim());
-                else if (seg != null && line.IndexOf('=') > 0)
-                    seg.Items.Add(line.Substring(0, line.IndexOf('=')).Trim(), line.Substring(line.IndexOf('=') + 1).Trim());
+                else if (seg != null && eq > 0)
+                    seg.Items.Add(line.Substring(0, eq).Trim(), line.Substring(eq + 1).Trim());
             }
         }
         public void Save()
