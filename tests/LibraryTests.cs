@@ -45,7 +45,20 @@ public class LibraryTests
         Assert.False(FSLib.Memory.MemPlg.CollectMemory());
         Assert.False(FSLib.Memory.MemPlg.CollectMemory(System.Diagnostics.Process.GetCurrentProcess().Id));
         Assert.False(FSLib.Misc.EnviroumentCache.RebuildIconCache());
+        using (var key = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(FSLib.Misc.EnviroumentCache.UserShellIconSizeKey))
+            key.SetValue(FSLib.Misc.EnviroumentCache.UserShellIconSizeKeyValue, "32");
+        try
+        {
+            int sent = BroadcastCount();
+            Assert.True(FSLib.Misc.EnviroumentCache.RebuildIconCache());
+            Assert.Equal(sent + 2, BroadcastCount());
+        }
+        finally { Microsoft.Win32.Registry.CurrentUser.DeleteSubKeyTree(FSLib.Misc.EnviroumentCache.UserShellIconSizeKey); }
     }
+
+    /// <summary>Messages broadcast so far, from the user32 stand-in in stubs/user32.</summary>
+    [DllImport("user32")]
+    static extern int BroadcastCount();
 
     [Fact]
     public void IconStructuresHoldTheirEntries()
@@ -213,6 +226,7 @@ public class LibraryTests
         Assert.Equal("Hi Bob!", FSLib.Value.Extract.String.TemplateReplace("{a} {b}!", new[] { "{a}", "{b}" }, new[] { "Hi", "Bob" }));
         Assert.Throws<InvalidOperationException>(() => FSLib.Value.Extract.String.TemplateReplace("x", new[] { "a" }, new string[0]));
         Assert.Equal("FF", FSLib.Value.Numer.NumberHelper.convertToHex(255));
+        Assert.Equal("0", FSLib.Value.Numer.NumberHelper.convertToHex(0));
         Assert.Equal("&#12468;x", FSLib.Value.String.Special.StringBugFix.FixJpSpecWordsForSearch("\u30B4x", 0));
         Assert.Equal("abcd...", FSLib.Value.String.Special.StringBugFix.FixJpSpecWordsForSearch("abcdefghij", 7));
         Assert.Equal(-1, ValueConvert.ToInt32(uint.MaxValue));
@@ -230,6 +244,8 @@ public class LibraryTests
         Assert.Equal("abc", FSLib.Value.String.Encode.XORObO(xored, "k", false));
         Assert.Equal(Security.MD5(xored), FSLib.Value.String.Encode.XORObO("abc", "k"));
         Assert.Equal("ab\\'...", FSLib.Value.String.Encode.Topic_Enc("ab'cdefgh", 7));
+        Assert.Equal("a<\\/script>b", FSLib.Value.String.Encode.Topic_Enc("a</script>b"));
+        Assert.Equal("a<\\/...", FSLib.Value.String.Encode.Topic_Enc("a</bcdefgh", 7));
     }
 
     [Fact]

@@ -133,16 +133,19 @@ public class PluginTests : IDisposable
     [Fact]
     public void ConfigureSetsTheCheckRateAndSavesIt()
     {
-        StartHost("[autoupdate]\nCheckUpdateRate=0\n");
+        StartHost("[autoupdate]\nCheckUpdateRate=400\nLastUpdate=" + DateTime.Now.ToString("s") + "\n");
+        decimal shown = 0;
         Ui.Whenever(() =>
         {
             UpdateConfig dlg = Application.OpenForms.OfType<UpdateConfig>().FirstOrDefault();
             if (dlg == null) return false;
+            shown = dlg.Rate.Value;
             dlg.Rate.Value = 5;
             ((Button)dlg.AcceptButton).PerformClick();
             return true;
         });
         Button("设置").PerformClick();
+        Assert.Equal(400, shown);
         Assert.Equal(5, LoadConfig().GetConfig("AutoUpdate", "CheckUpdateRate", 0));
     }
 

@@ -27,10 +27,12 @@ public class WebInProcessTests : IDisposable
     {
         Assert.Equal("<input class='optset' type='radio' name='o' id='o_0' value='0' /><label for='o_0'>No</label><input type='radio' name='o' id='o_1' value='1' checked='checked' /><label for='o_1'>Yes</label>",
             SettingUtility.Options_Render("o", "0:0|No|Yes", "true"));
+        Assert.Equal("<select class='optset' name='o' id='o'><option value='0' />No</option><option value='1' selected='selected' />Yes</option></select>",
+            SettingUtility.Options_Render("o", "0:2|No|Yes", "true"));
         Assert.Equal("<input class='optset' type='checkbox' name='o' id='o' value='1' /><label for='o'>On &amp; off</label>",
             SettingUtility.Options_Render("o", "x:1|On & off|-", "false"));
         Assert.Equal("<input class='optset' type='textbox' min='1' max='10' name='n' id='n' value='5' />", SettingUtility.Options_Render("n", "1:1|10", "5"));
-        Assert.Equal("<input type='checkbox' id='m_0' name='m' value='a' /><label for='m_0'>A&lt;</label>&nbsp;&nbsp;&nbsp;&nbsp;<input type='checkbox' id='m_0' name='m' value='b' checked='checked' /><label for='m_0'>B</label>&nbsp;&nbsp;&nbsp;&nbsp;",
+        Assert.Equal("<input type='checkbox' id='m_0' name='m' value='a' /><label for='m_0'>A&lt;</label>&nbsp;&nbsp;&nbsp;&nbsp;<input type='checkbox' id='m_1' name='m' value='b' checked='checked' /><label for='m_1'>B</label>&nbsp;&nbsp;&nbsp;&nbsp;",
             SettingUtility.Options_Render("m", "4:,|0|a|A<|b|B", "b"));
     }
 

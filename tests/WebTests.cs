@@ -40,6 +40,8 @@ public class WebTests : IClassFixture<WebHost>
     {
         Assert.Equal("q=x;n=5;f=ff;fi=7;other=/query.aspx?n=5&zz=1&;combined=q=x&n=5&zz=1;cookie=;sub=", site.Get("/query.aspx?q=x&n=5&zz=1", "f=ff&fi=abc"));
         Assert.Equal("q=;n=-1;f=;fi=7;other=/query.aspx?a=1&b=x&;combined=a=1&b=x;cookie=a b&c;sub=v", site.Get("/query.aspx?a=1&b=x"));
+        using (HttpWebResponse r = site.Send("/query.aspx?a=1&b=x", null, q => { q.CookieContainer = null; q.Headers["Cookie"] = "group=j=keep"; }))
+            Assert.Contains("group=j=keep&k=v", r.Headers["Set-Cookie"]);
     }
 
     string WithReferer(string path, string referer)
@@ -93,6 +95,7 @@ public class WebTests : IClassFixture<WebHost>
         using (HttpWebResponse r = site.Send("/gzip.css?u=/style.css", null, q => q.Headers["Accept-Encoding"] = "gzip, deflate"))
         {
             Assert.Equal("gzip", r.Headers["Content-Encoding"]);
+            Assert.StartsWith("text/css", r.ContentType);
             Assert.Equal("body { color: red; }\n", new StreamReader(new GZipStream(r.GetResponseStream(), CompressionMode.Decompress)).ReadToEnd());
         }
         using (HttpWebResponse r = site.Send("/gzip.js?u=/app.js"))
@@ -101,6 +104,11 @@ public class WebTests : IClassFixture<WebHost>
             Assert.StartsWith("application/x-javascript", r.ContentType);
             Assert.Equal("var answer = 42;\n", new StreamReader(r.GetResponseStream()).ReadToEnd());
         }
+        string[] bodies = new string[20];
+        Thread[] threads = bodies.Select((b, i) => new Thread(() => bodies[i] = site.Get("/gzip.js?u=/app.js", null, q => q.ServicePoint.ConnectionLimit = 20))).ToArray();
+        foreach (Thread t in threads) t.Start();
+        foreach (Thread t in threads) t.Join();
+        Assert.All(bodies, body => Assert.Equal("var answer = 42;\n", body));
         Assert.Equal(HttpStatusCode.NotFound, site.Send("/gzip.css?u=/app.js").StatusCode);
         Assert.Equal(HttpStatusCode.NotFound, site.Send("/gzip.css?u=/none.css").StatusCode);
     }
@@ -115,7 +123,8 @@ public class WebTests : IClassFixture<WebHost>
         }
         Assert.Equal(HttpStatusCode.Forbidden, site.Send("/file.axd?url=/style.css").StatusCode);
         Assert.Equal(HttpStatusCode.Forbidden, site.Send("/file.axd?url=/files/b.bin").StatusCode);
-        Assert.Equal(HttpStatusCode.Forbidden, site.Send("/file.axd?url=../outside.txt").StatusCode);
+        File.WriteAllText(Path.Combine(site.SitePath, "../outside.txt"), "outside");
+        Assert.Equal(HttpStatusCode.Forbidden, site.Send("/file.axd?url=/../outside.txt").StatusCode);
         Assert.Equal("", site.Get("/file.axd"));
     }
 

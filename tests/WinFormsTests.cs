@@ -67,6 +67,7 @@ public class WinFormsTests
         Form f = new Form();
         new FadeIn(f);
         Assert.Equal(0, f.Opacity);
+        Assert.Equal(200, new FadeIn(new Form(), 200).TimeInterval);
         f.Show();
         Assert.True(Ui.Pump(() => f.Opacity >= 0.95));
         f.Close();
@@ -78,6 +79,7 @@ public class WinFormsTests
         Form f = new Form();
         new FadeOut(f);
         Assert.Equal(0.99, f.Opacity, 2);
+        Assert.Equal(200, new FadeOut(new Form(), 200).TimeInterval);
         f.Show();
         f.Close();
         Assert.False(f.IsDisposed);
@@ -95,7 +97,7 @@ public class WinFormsTests
         File.WriteAllText(txt, "");
         File.WriteAllText(bin, "");
         DropTarget p = new DropTarget();
-        FileDropHelper h = new FileDropHelper(p, FileDropHelper.DropType.File) { FileTypeFilter = "htm|txt", LinkType = DragDropEffects.Copy | DragDropEffects.Link };
+        FileDropHelper h = new FileDropHelper(p, FileDropHelper.DropType.Folder | FileDropHelper.DropType.File) { FileTypeFilter = "htm|txt" };
         var got = new System.Collections.Generic.List<string>();
         h.PathDroped += (s, e) => got.Add((e.IsFolder ? "D:" : "F:") + e.Path);
 

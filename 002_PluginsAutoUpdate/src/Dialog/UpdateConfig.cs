@@ -5,7 +5,7 @@ namespace Plugins.AutoUpdate.Dialog
     /// <summary>Sets how often updates are checked for and saves the configuration.</summary>
     public class UpdateConfig : Form
     {
-        public readonly NumericUpDown Rate = new NumericUpDown { Minimum = -1, Maximum = 365, Dock = DockStyle.Top };
+        public readonly NumericUpDown Rate = new NumericUpDown { Minimum = -1, Maximum = int.MaxValue, Dock = DockStyle.Top };
 
         public UpdateConfig()
         {

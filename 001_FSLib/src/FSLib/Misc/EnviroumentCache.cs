@@ -93,14 +93,14 @@ namespace FSLib.Misc
             // 32, then 31, then 32, so the registry ends unchanged.
             ivalue--;
             // Written back as a string value, the same kind it was read as.
-            ckey.SetValue(UserShellIconSizeKeyValue, ivalue, Microsoft.Win32.RegistryValueKind.String);
+            ckey.SetValue(UserShellIconSizeKeyValue, ivalue.ToString(), Microsoft.Win32.RegistryValueKind.String);
 
             int didw;
             // SMTO_ABORTIFHUNG with a 10000 ms timeout stops a hung window from blocking the call.
-            SendMessageTimeout(-1, WM_WININICHANGE, SPI_SETNONCLIENTMETRICS, 0, SMTO_ABORTIFHUNG, 10000, didw = 0);
+            SendMessageTimeout(HWND_BROADCAST, WM_WININICHANGE, SPI_SETNONCLIENTMETRICS, 0, SMTO_ABORTIFHUNG, 10000, didw = 0);
 
             ivalue++;
-            ckey.SetValue(UserShellIconSizeKeyValue, ivalue, Microsoft.Win32.RegistryValueKind.String);
+            ckey.SetValue(UserShellIconSizeKeyValue, ivalue.ToString(), Microsoft.Win32.RegistryValueKind.String);
 
             SendMessageTimeout(HWND_BROADCAST, WM_WININICHANGE, SPI_SETNONCLIENTMETRICS, 0, SMTO_ABORTIFHUNG, 10000, didw = 0);
 

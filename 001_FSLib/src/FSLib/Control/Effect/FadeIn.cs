@@ -32,7 +32,7 @@ namespace FSLib.Control.Effect
             this._container = Container;
             this._timer = new System.Timers.Timer();
             this._opacity = 0;
-            this.TimeInterval = 25;
+            this.TimeInterval = Interval;
             this._endopacity = 99;
             this.StartOpacity = 0;
             this._opacitystep = 5;

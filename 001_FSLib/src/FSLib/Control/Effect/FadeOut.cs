@@ -19,9 +19,9 @@ namespace FSLib.Control.Effect
             _timer = new System.Timers.Timer();
             // Overwritten once EndOpacity is assigned below, which sets the current level to 99.
             _opacity = 0;
-            // With these defaults each 25 ms tick lowers opacity by 5 from 99: 94, 89, … 4, then
-            // -1 closes the form. That is 20 ticks, about half a second.
-            this.TimeInterval = this._timer.Interval = 25;
+            // With these defaults each 20 ms tick lowers opacity by 5 from 99: 94, 89, … 4, then
+            // -1 closes the form. That is 20 ticks, about 0.4 seconds.
+            this.TimeInterval = this._timer.Interval = Interval;
             // Both setters write the form's Opacity; EndOpacity goes last so that the form stays
             // visible until it is closed.
             this.StartOpacity = 0;

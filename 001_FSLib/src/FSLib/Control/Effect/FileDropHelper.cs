@@ -92,7 +92,7 @@ namespace FSLib.Control.Effect
                     tmppath = o.ToString();
                     if (Directory.Exists(tmppath))
                     {
-                        if ((LinkType & DragDropEffects.Copy) == DragDropEffects.Copy)
+                        if ((DropTypeEnable & DropType.Folder) == DropType.Folder)
                         {
                             if (PathDroped != null)
                             {
@@ -131,7 +131,7 @@ namespace FSLib.Control.Effect
                     tmppath = o.ToString();
                     if (Directory.Exists(tmppath))
                     {
-                        if ((LinkType & DragDropEffects.Copy) == DragDropEffects.Copy)
+                        if ((DropTypeEnable & DropType.Folder) == DropType.Folder)
                         {
                             continue;
                         }

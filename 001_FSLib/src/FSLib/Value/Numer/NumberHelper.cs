@@ -29,7 +29,7 @@ namespace FSLib.Value.Numer
                     res = (temp).ToString() + res;
                 }
             }
-            return res;
+            return res == "" ? "0" : res;
         }
     }
 }

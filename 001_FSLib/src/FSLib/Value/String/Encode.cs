@@ -105,7 +105,7 @@ namespace FSLib.Value.String
 
             for (i = 0; i <= SorceStr.Length - 1; i++)
             {
-                switch (SorceStr.Substring(i, 1))
+                switch (string.CompareOrdinal(SorceStr, i, "</", 0, 2) == 0 ? "</" : SorceStr.Substring(i, 1))
                 {
                     case "\\":
                         if (result.Length + 2 > c) continue;
@@ -120,6 +120,7 @@ namespace FSLib.Value.String
                         result = result + "\\n";
                         break;
                     case "</":
+                        i++;
                         if (result.Length + 3 > c) continue;
                         result = result + @"<\/";
                         break;

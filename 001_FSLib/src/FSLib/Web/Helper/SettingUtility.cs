@@ -55,8 +55,8 @@ namespace FSLib.Web.Helper
                             break;
                         case "2":
                             sb.AppendFormat("<select class='optset' name='{0}' id='{0}'>", AttrEncode(VarName));
-                            sb.AppendFormat("<option value='0' {1}/>{0}</option>", AttrEncode(str_arg[1]), (Value.ToLower() == "false" ? "" : "checked='checked' "));
-                            sb.AppendFormat("<option value='1' {1}/>{0}</option>", AttrEncode(str_arg[2]), (Value.ToLower() == "true" ? "" : "checked='checked' "));
+                            sb.AppendFormat("<option value='0' {1}/>{0}</option>", AttrEncode(str_arg[1]), (Value.ToLower() == "true" ? "" : "selected='selected' "));
+                            sb.AppendFormat("<option value='1' {1}/>{0}</option>", AttrEncode(str_arg[2]), (Value.ToLower() == "false" ? "" : "selected='selected' "));
                             sb.AppendFormat("</select>");
                             break;
                     }
@@ -89,7 +89,7 @@ namespace FSLib.Web.Helper
                         switch (str_arg[1])
                         {
                             case "0":
-                                sb.AppendFormat("<input type='checkbox' id='{0}_{1}' name='{0}' value='{2}' {4}/><label for='{0}_{1}'>{3}</label>&nbsp;&nbsp;&nbsp;&nbsp;", AttrEncode(VarName), oi, AttrEncode(str_arg[i]), JSString.HTMLEncode(str_arg[i + 1]), (Value.IndexOf(spliter + str_arg[i] + spliter) == -1) ? "" : "checked='checked' ");
+                                sb.AppendFormat("<input type='checkbox' id='{0}_{1}' name='{0}' value='{2}' {4}/><label for='{0}_{1}'>{3}</label>&nbsp;&nbsp;&nbsp;&nbsp;", AttrEncode(VarName), oi++, AttrEncode(str_arg[i]), JSString.HTMLEncode(str_arg[i + 1]), (Value.IndexOf(spliter + str_arg[i] + spliter) == -1) ? "" : "checked='checked' ");
                                 break;
                             case "1":
                                 sb.AppendFormat("<option value='{0}' {2}/>{1}</option>", AttrEncode(str_arg[i]), JSString.HTMLEncode(str_arg[i + 1]), (Value.IndexOf(spliter + str_arg[i] + spliter) == -1) ? "" : "selected='selected' ");

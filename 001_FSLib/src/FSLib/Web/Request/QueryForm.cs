@@ -277,7 +277,7 @@ namespace FSLib.Web.Request
                     objCookie = new HttpCookie(BasePath);
                     Add = CookiesMode.JustAdd;
                 }
-                else if (objCookie[CookName] == "" && BasePath != "")
+                else if (string.IsNullOrEmpty(objCookie[CookName]) && BasePath != "")
                 {
                     Add = CookiesMode.JustAdd;
                 }

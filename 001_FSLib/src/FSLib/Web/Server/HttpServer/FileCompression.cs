@@ -31,7 +31,7 @@ namespace FSLib.Web.Server.HttpServer
         {
             get
             {
-                return true;
+                return false;
             }
         }
 
@@ -72,13 +72,16 @@ namespace FSLib.Web.Server.HttpServer
                 return;
             }
 
-            // Only ".js" gets an explicit content type; other extensions keep the response
-            // default.
+            // Only ".js" and ".css" get an explicit content type; other extensions keep the
+            // response default.
             string ext = Path.GetExtension(_file).ToLower();
             switch (ext)
             {
                 case ".js":
                     _response.ContentType = "application/x-javascript";
+                    break;
+                case ".css":
+                    _response.ContentType = "text/css";
                     break;
             }
 

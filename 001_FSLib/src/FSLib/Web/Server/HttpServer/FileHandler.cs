@@ -90,7 +90,7 @@ public void ProcessRequest(HttpContext context)
         bool bIpOk = false;
         foreach (string str in configraion.AllowIP)
         {
-            if (str.StartsWith(VisIp))
+            if (VisIp.StartsWith(str))
             {
                 bIpOk = true;
                 break;
@@ -111,7 +111,7 @@ public void ProcessRequest(HttpContext context)
         bool bIpOk = false;
         foreach (string str in configraion.DisallowIP)
         {
-            if (str.StartsWith(VisIp))
+            if (VisIp.StartsWith(str))
             {
                 bIpOk = true;
                 break;
@@ -154,7 +154,7 @@ private static string MapToApplicationPath(HttpContext context, string fileUrl)
     string filePath;
     try
     {
-        filePath = context.Request.MapPath(fileUrl);
+        filePath = System.IO.Path.GetFullPath(context.Request.MapPath(fileUrl));
     }
     catch (HttpException)
     {
