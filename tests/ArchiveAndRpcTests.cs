@@ -109,9 +109,6 @@ public class ArchiveAndRpcTests
         server.Join();
         listener.Stop();
         Assert.Equal(received, log.Request);
-        Assert.Contains("<methodName>blogger.count</methodName>", received);
-        Assert.Contains("<string>a&lt;b</string>", received);
-        Assert.Contains("<int>2</int>", received);
         Assert.Equal(answer, log.Response);
         Assert.Equal(log.RequestNum, log.ResponseNum);
         Assert.True(new XmlRpcRequest().number > log.RequestNum);

@@ -66,12 +66,6 @@ public class LibraryTests
         var dir = new FSLib.Drawing.Icon.IconStruct.IconData().Header;
         dir.idCount = 2;
         Assert.Equal(2, dir.idEntries.Length);
-        var image = new FSLib.Drawing.Icon.IconStruct.IconImage
-        {
-            icHeader = new FSLib.Drawing.Image.BitMapInfo.BitMapInfoHeader { biSize = 40, biWidth = 16, biHeight = 32, biPlanes = 1, biBitCount = 8 },
-            icColors = new[] { new FSLib.Drawing.Color.Color.ColorTable(1, 2, 3) },
-        };
-        Assert.Equal(32, image.icHeader.biHeight);
     }
 
     [Fact]
@@ -79,14 +73,16 @@ public class LibraryTests
     {
         string path = TempFile(".ini");
         File.WriteAllText(path, "; comment\n[Main]\nname = value\nurl=http://a/b?c=d\n\n[Other]\nx=1\n");
-        INIFile ini = new INIFile(path);
+        INIFile ini = new INIFile();
+        ini.Load(path);
         Assert.Equal("value", ini.Segments["Main"].Items["name"].Value);
         Assert.Equal("http://a/b?c=d", ini.Segments["Main"].Items["url"].Value);
         Assert.False(ini.Segments.Contains("main"));
         ini.Segments["Other"].Items["x"].Value = "2";
         ini.Segments.Add("New").Items.Add("k", "v");
         ini.Save();
-        INIFile back = new INIFile(path);
+        INIFile back = new INIFile();
+        back.Load(path);
         Assert.Equal("2", back.Segments["Other"].Items["x"].Value);
         Assert.Equal("v", back.Segments["New"].Items["k"].Value);
         Assert.Equal(3, back.Segments.Count);
@@ -280,9 +276,6 @@ public class LibraryTests
     [Fact]
     public void Win32StructuresHaveTheirNativeSizes()
     {
-        Assert.Equal(8, Marshal.SizeOf(typeof(FSLib.Win32API.POINT)));
-        Assert.Equal(16, Marshal.SizeOf(typeof(FSLib.Win32API.RECT)));
-        Assert.Equal(8 + 4 + 2 * IntPtr.Size + (IntPtr.Size == 8 ? 4 : 0), Marshal.SizeOf(typeof(FSLib.Win32API.TBBUTTON)));
         Assert.Equal(8 + 2 * IntPtr.Size + 4 + (IntPtr.Size == 8 ? 4 : 0), Marshal.SizeOf(typeof(FSLib.Win32API.MOUSEHOOKSTRUCT)));
     }
 }

@@ -107,7 +107,8 @@ http {
 
     public void Dispose()
     {
-        foreach (Process p in new[] { nginx, fastcgi })
-            try { p.Kill(); p.WaitForExit(5000); } catch (Exception) { }
+        Process.Start("nginx", "-c " + root + "/nginx.conf -p " + root + " -s stop").WaitForExit();
+        nginx.WaitForExit(5000);
+        try { fastcgi.Kill(); fastcgi.WaitForExit(5000); } catch (Exception) { }
     }
 }

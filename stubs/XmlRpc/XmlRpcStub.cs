@@ -86,9 +86,6 @@ namespace CookComputing.XmlRpc
         private static string Value(object p)
         {
             if (p is int) return "<int>" + p + "</int>";
-            if (p is bool) return "<boolean>" + ((bool)p ? 1 : 0) + "</boolean>";
-            if (p is double) return "<double>" + ((double)p).ToString(System.Globalization.CultureInfo.InvariantCulture) + "</double>";
-            if (p is DateTime) return "<dateTime.iso8601>" + ((DateTime)p).ToString("yyyyMMdd'T'HH:mm:ss") + "</dateTime.iso8601>";
             return "<string>" + SecurityElement.Escape(Convert.ToString(p)) + "</string>";
         }
     }
@@ -99,15 +96,10 @@ namespace CookComputing.Meerkat
     /// <summary>What meerkat.getItems is asked for.</summary>
     public struct Recipe
     {
-        public string search;
-        public int num_items;
     }
 
     /// <summary>One item that meerkat.getItems returns.</summary>
     public struct Result
     {
-        public string title;
-        public string link;
-        public string description;
     }
 }

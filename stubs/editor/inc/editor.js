@@ -1,6 +1,7 @@
 // Stand-in for the rich text editor's client script that RichTextEditor renders a page for: an
-// editable iframe in design mode, with only the functions the page calls on load, on submit and
-// from the toolbar.
+// editable iframe in design mode, with only the functions the page calls on load and on submit,
+// and FormatText for the toolbar's formatting buttons. The mode tabs and the colour, table and
+// insert buttons are not covered.
 var fsEditor_text = "";
 
 function fsEditor_doc() {

@@ -8,134 +8,6 @@ namespace FSLib.IOHelper
     /// Segments are keyed by name with default Hashtable string comparison, which is
     /// case-sensitive.
     /// </summary>
-    /// <summary>
-    /// INI 文件: 由段 (INISegment) 组成, 每段由项 (INIItem) 组成
-    /// </summary>
-    public class INIFile
-    {
-        INISegments __Segments;
-        string __FileName;
-        public INIFile()
-        {
-            __Segments = new INISegments(this);
-        }
-        public INIFile(string vFileName) : this()
-        {
-            Load(vFileName);
-        }
-        public INISegments Segments
-        {
-            get
-            {
-                return __Segments;
-            }
-        }
-        public string FileName
-        {
-            get
-            {
-                return __FileName;
-            }
-        }
-        /// <summary>
-        /// Reads "[segment]" and "name=value" lines; lines starting with ';' or '#' are comments.
-        /// A missing file leaves the segments empty.
-        /// </summary>
-        public void Load(string vFileName)
-        {
-            __FileName = vFileName;
-            __Segments.Clear();
-            if (!File.Exists(vFileName)) return;
-            INISegment seg = null;
-            foreach (string l in File.ReadAllLines(vFileName))
-            {
-                string line = l.Trim();
-                if (line.Length == 0 || line[0] == ';' || line[0] == '#') continue;
-                int eq = line.IndexOf('=');
-                if (line[0] == '[' && line.EndsWith("]"))
-                    seg = __Segments.Add(line.Substring(1, line.Length - 2).Trim());
-                else if (seg != null && eq > 0)
-                    seg.Items.Add(line.Substring(0, eq).Trim(), line.Substring(eq + 1).Trim());
-            }
-        }
-        public void Save()
-        {
-            Save(__FileName);
-        }
-        public void Save(string vFileName)
-        {
-            __FileName = vFileName;
-            using (StreamWriter sw = new StreamWriter(vFileName))
-            {
-                foreach (INISegment seg in __Segments.Values)
-                {
-                    sw.WriteLine("[" + seg.Name + "]");
-                    foreach (INIItem item in seg.Items.Values)
-                        sw.WriteLine(item.Name + "=" + item.Value);
-                    sw.WriteLine();
-                }
-            }
-        }
-    }
-    public class INISegment
-    {
-        INISegments __Owner;
-        string __Name;
-        INIItems __Items;
-        public INISegment(INISegments o, string vName)
-        {
-            __Owner = o;
-            __Name = vName;
-            __Items = new INIItems(this);
-        }
-        public INISegments Owner
-        {
-            get
-            {
-                return __Owner;
-            }
-        }
-        public string Name
-        {
-            get
-            {
-                return __Name;
-            }
-        }
-        public INIItems Items
-        {
-            get
-            {
-                return __Items;
-            }
-        }
-    }
-    public class INIItem
-    {
-        INIItems __Owner;
-        string __Name;
-        public INIItem(INIItems o, string vName, string vValue)
-        {
-            __Owner = o;
-            __Name = vName;
-            Value = vValue;
-        }
-        public INIItems Owner
-        {
-            get
-            {
-                return __Owner;
-            }
-        }
-        public string Name
-        {
-            get
-            {
-                return __Name;
-            }
-        }
-        public string Value;
-    }
     public class INISegments:System.Collections.DictionaryBase
     {
         INIFile __Owner;
@@ -257,5 +129,102 @@ namespace FSLib.IOHelper
                 return Add(vName,"");
             }
         }
+    }
+    /// <summary>
+    /// An INI file: segments (INISegment), each holding items (INIItem).
+    /// </summary>
+    public class INIFile
+    {
+        INISegments __Segments;
+        string __FileName;
+        public INIFile()
+        {
+            __Segments = new INISegments(this);
+        }
+        public INISegments Segments
+        {
+            get
+            {
+                return __Segments;
+            }
+        }
+        /// <summary>
+        /// Reads "[segment]" and "name=value" lines; lines starting with ';' or '#' are comments.
+        /// A missing file leaves the segments empty.
+        /// </summary>
+        public void Load(string vFileName)
+        {
+            __FileName = vFileName;
+            __Segments.Clear();
+            if (!File.Exists(vFileName)) return;
+            INISegment seg = null;
+            foreach (string l in File.ReadAllLines(vFileName))
+            {
+                string line = l.Trim();
+                if (line.Length == 0 || line[0] == ';' || line[0] == '#') continue;
+                int eq = line.IndexOf('=');
+                if (line[0] == '[' && line.EndsWith("]"))
+                    seg = __Segments.Add(line.Substring(1, line.Length - 2).Trim());
+                else if (seg != null && eq > 0)
+                    seg.Items.Add(line.Substring(0, eq).Trim(), line.Substring(eq + 1).Trim());
+            }
+        }
+        /// <summary>
+        /// Writes the segments back to the file that was loaded.
+        /// </summary>
+        public void Save()
+        {
+            using (StreamWriter sw = new StreamWriter(__FileName))
+            {
+                foreach (INISegment seg in __Segments.Values)
+                {
+                    sw.WriteLine("[" + seg.Name + "]");
+                    foreach (INIItem item in seg.Items.Values)
+                        sw.WriteLine(item.Name + "=" + item.Value);
+                    sw.WriteLine();
+                }
+            }
+        }
+    }
+    public class INISegment
+    {
+        string __Name;
+        INIItems __Items;
+        public INISegment(INISegments o, string vName)
+        {
+            __Name = vName;
+            __Items = new INIItems(this);
+        }
+        public string Name
+        {
+            get
+            {
+                return __Name;
+            }
+        }
+        public INIItems Items
+        {
+            get
+            {
+                return __Items;
+            }
+        }
+    }
+    public class INIItem
+    {
+        string __Name;
+        public INIItem(INIItems o, string vName, string vValue)
+        {
+            __Name = vName;
+            Value = vValue;
+        }
+        public string Name
+        {
+            get
+            {
+                return __Name;
+            }
+        }
+        public string Value;
     }
 }

@@ -30,7 +30,30 @@ namespace FSLib.Web.SqlHelper.SQLBuilder
 					values+=",";
 				}
 				keys+="[" + val.Key + "]";
-				values+=FormatValue(val);
+				switch(val.ValueType)
+				{
+					case ColType.Number:
+						values+=val.Value;
+						break;
+					case ColType.Str:
+						if (AutoChange==true)
+							values+="'" + val.Value.Replace("'","''") + "'";
+						else
+							values+="'" + val.Value + "'";
+						break;
+					case ColType.DateTime:
+						values+="#" + val.Value + "#";
+						break;
+					case ColType.NowString:
+						values+="Now()";
+						break;
+					case ColType.Eval:
+						values+=val.Value;
+						break;
+					case ColType.Boolean:
+						values+=val.Value;
+						break;
+				}
 			}
 			return string.Format(Sentence,keys,values);
 		}

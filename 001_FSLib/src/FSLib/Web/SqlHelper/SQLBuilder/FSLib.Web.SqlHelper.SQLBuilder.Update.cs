@@ -54,7 +54,34 @@ namespace FSLib.Web.SqlHelper.SQLBuilder
 					tmpStr+=",";
 				else
 					i=true;
-				tmpStr+="[" + val.Key + "]=" + FormatValue(val);
+				tmpStr+="[" + val.Key + "]=";
+				switch(val.ValueType)
+				{
+					case ColType.Number:
+						tmpStr+=val.Value;
+						break;
+					case ColType.Str:
+						if (AutoChange==true)
+						tmpStr+="'" + val.Value.Replace("'","''") + "'";
+						else
+							tmpStr+="'" + val.Value + "'";
+						break;
+					case ColType.DateTime:
+						tmpStr+="#" + val.Value + "#";
+						break;
+					case ColType.NowString:
+						tmpStr+="Now()";
+						break;
+					case ColType.Eval:
+						tmpStr+=val.Value;
+						break;
+					case ColType.Boolean:
+						tmpStr+=val.Value;
+						break;
+
+				}
+
+				
 			}
 			return string.Format(Sentence,tmpStr);
 		}

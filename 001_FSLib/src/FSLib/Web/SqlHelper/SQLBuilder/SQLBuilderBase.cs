@@ -318,24 +318,6 @@ namespace FSLib.Web.SqlHelper.SQLBuilder
         #endregion
 
         /// <summary>
-        /// 按类型写出一个值 (Update 与 SqlInsert 共用)
-        /// </summary>
-        protected string FormatValue(SqlValueElement val)
-        {
-            switch (val.ValueType)
-            {
-                case ColType.Str:
-                    return "'" + (AutoChange ? val.Value.Replace("'", "''") : val.Value) + "'";
-                case ColType.DateTime:
-                    return "#" + val.Value + "#";
-                case ColType.NowString:
-                    return "Now()";
-                default:
-                    return val.Value;
-            }
-        }
-
-        /// <summary>
         /// 获取SQL
         /// </summary>
         /// <returns></returns>
