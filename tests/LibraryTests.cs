@@ -162,6 +162,26 @@ public class LibraryTests
         Row r = new Row { Id = 1, Name = "it's", When = new DateTime(2008, 1, 20), Missing = "" };
         Assert.Equal("UPDATE [t] SET [Id]=1,[Name]='it''s',[When]=#" + r.When + "#,[Missing]=''  WHERE Id=1", DataReaderFillPropertyHelper.CreateSqlStateFromObject(r, "t", "Id=1"));
         Assert.Equal("INSERT INTO [t] ([Id],[Name],[When],[Missing]) VALUES (1,'it''s',#" + r.When + "#,'')", FSLib.Reflection.SQLStatement.Builder.GetInsertStringFromObject("t", r));
+        Assert.Equal("INSERT INTO [t] ([Score]) VALUES (NULL)", DataReaderFillPropertyHelper.CreateSqlStateFromObject(new Scored(), "t"));
+
+        DataTable other = new DataTable { CaseSensitive = true };
+        other.Columns.Add("name", typeof(string));
+        other.Columns.Add("ID", typeof(int));
+        other.Columns.Add("id", typeof(int));
+        other.Rows.Add("seven", 7, 8);
+        DataTableReader odr = other.CreateDataReader();
+        odr.Read();
+        Row seven = (Row)DataReaderFillPropertyHelper.FillPropertyWithDataReader(odr, typeof(Row).AssemblyQualifiedName, null);
+        Assert.Equal(7, seven.Id);
+        Assert.Equal("seven", seven.Name);
+        DataTableReader fromFile = Rows();
+        fromFile.Read();
+        Assert.Equal(5, ((Row)DataReaderFillPropertyHelper.FillPropertyWithDataReader(fromFile, typeof(Row).FullName, typeof(Row).Assembly.Location)).Id);
+    }
+
+    public class Scored
+    {
+        public int? Score { get; set; }
     }
 
     [Fact]
@@ -174,6 +194,7 @@ public class LibraryTests
             Shell = new Dictionary<string, FSLib.Registry.Classes.FilTypeRegistry.FileTypeRegistryInfo.ShellActionInfo>
             {
                 { "open", new FSLib.Registry.Classes.FilTypeRegistry.FileTypeRegistryInfo.ShellActionInfo { ActionDescription = "Open", ActionCommand = "a.exe \"%1\"", DropTarget = "" } },
+                { "print", new FSLib.Registry.Classes.FilTypeRegistry.FileTypeRegistryInfo.ShellActionInfo { ActionCommand = "p.exe" } },
             },
         };
         FSLib.Registry.Classes.FilTypeRegistry.WriteFileTypeInfo(type);
@@ -194,6 +215,7 @@ public class LibraryTests
             Assert.Equal("a.exe,1", t.DefaultIcon);
             Assert.Equal("[默认] Open", t.Shell["open"].ToString());
             Assert.Equal("a.exe \"%1\"", t.Shell["open"].ActionCommand);
+            Assert.Equal(" print", t.Shell["print"].ToString());
         }
         finally
         {
@@ -223,6 +245,7 @@ public class LibraryTests
         Assert.Throws<InvalidOperationException>(() => FSLib.Value.Extract.String.TemplateReplace("x", new[] { "a" }, new string[0]));
         Assert.Equal("FF", FSLib.Value.Numer.NumberHelper.convertToHex(255));
         Assert.Equal("0", FSLib.Value.Numer.NumberHelper.convertToHex(0));
+        Assert.Equal("FFFFFFFFFFFFFFFF", FSLib.Value.Numer.NumberHelper.convertToHex(-1));
         Assert.Equal("&#12468;x", FSLib.Value.String.Special.StringBugFix.FixJpSpecWordsForSearch("\u30B4x", 0));
         Assert.Equal("abcd...", FSLib.Value.String.Special.StringBugFix.FixJpSpecWordsForSearch("abcdefghij", 7));
         Assert.Equal(-1, ValueConvert.ToInt32(uint.MaxValue));
@@ -236,6 +259,7 @@ public class LibraryTests
         Assert.Equal("it''s", FSLib.Value.String.Encode.SqlEncode("it's"));
         Assert.Equal("&lt;script &#111;nclick=", FSLib.Value.String.Encode.RemoveLimitHTMLTags("<script onclick="));
         Assert.Equal("1-x", FSLib.Value.String.Encode.Join(new object[] { 1, "x" }, "-"));
+        Assert.Equal("-x", FSLib.Value.String.Encode.Join(new object[] { "", "x" }, "-"));
         string xored = FSLib.Value.String.Encode.XORObO("abc", "k", false);
         Assert.Equal("abc", FSLib.Value.String.Encode.XORObO(xored, "k", false));
         Assert.Equal(Security.MD5(xored), FSLib.Value.String.Encode.XORObO("abc", "k"));
@@ -252,6 +276,7 @@ public class LibraryTests
         Assert.Equal("192.168.*.*", FSLib.Value.String.Other.IPMask("192.168.1.2"));
         Assert.Equal("192.168.*.*", FSLib.Value.String.Other.IPMask(3232235778d));
         Assert.Equal("192.168.1.2", FSLib.Value.String.Other.IPMask(3232235778d, false));
+        Assert.Equal("*.*.*.*", FSLib.Value.String.Other.IPMask("::1"));
     }
 
     [Fact]
@@ -264,9 +289,16 @@ public class LibraryTests
         u.RemoveKey("E").AutoChangeSpecChar = false;
         Assert.False(u.IsElementExist("e"));
         Assert.Contains("[s]='a'b'", u.ToString());
+        Assert.Equal("UPDATE [t] SET [n]=1  WHERE s='{x}'", new FSLib.Web.SqlHelper.SQLBuilder.Update("t", "s='{x}'").AddElement("n", 1).ToString());
         var i = new FSLib.Web.SqlHelper.SQLBuilder.SqlInsert("t");
-        i.AddElement("d", new DateTime(2008, 1, 20)).AddElement("x", 1.5);
-        Assert.Equal("INSERT INTO [t] ([d],[x]) VALUES (#" + new DateTime(2008, 1, 20) + "#,1.5)", i.GetSQL());
+        System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+        System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            i.AddElement("d", new DateTime(2008, 1, 20)).AddElement("x", 1.5);
+            Assert.Equal("INSERT INTO [t] ([d],[x]) VALUES (#" + new DateTime(2008, 1, 20) + "#,1.5)", i.GetSQL());
+        }
+        finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
         var m = new FSLib.Web.SqlHelper.SQLBuilder.MultiSQLBuilder();
         m.AppendVarDeclare("n int");
         m.AppendSQL(i.GetSQL());

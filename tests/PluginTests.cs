@@ -120,10 +120,13 @@ public class PluginTests : IDisposable
         File.WriteAllText(Path.Combine(Dir, "sample/readme.txt"), "Sample file of an update.\n");
         using (FileServer server = SampleServer())
         {
-            server.Files["update.ini"] = System.Text.Encoding.UTF8.GetBytes(System.Text.Encoding.UTF8.GetString(server.Files["update.ini"]).Replace("|1.0.0.1\n", "|1.0.0.0\n").Replace("MessageID=1", "MessageID=0"));
+            server.Files["update.ini"] = System.Text.Encoding.UTF8.GetBytes(System.Text.Encoding.UTF8.GetString(server.Files["update.ini"]).Replace("|1.0.0.1\n", "|1.0.0.0\n").Replace("MessageID=1", "MessageID=0")
+                + "[ConfigChange]\nmain|Nick=<>|ALI|Renamed\nmain|Rate==|5|7\n");
             Ui.Whenever(() => Application.OpenForms.OfType<UpdateFound>().Any(f => { f.Close(); return true; }));
-            StartHost("[autoupdate]\nCheckUpdateRate=-1\nUpdateUrl=" + server.Url + "\n");
+            StartHost("[autoupdate]\nCheckUpdateRate=-1\nUpdateUrl=" + server.Url + "\n[main]\nNick=Ali Baba\nRate=5\n");
             Assert.True(Ui.Pump(() => Status == "没有检测到更新"));
+            Assert.Equal("Renamed", Module.M.M_ConfigItem.GetConfig("main", "Nick", ""));
+            Assert.Equal(7, Module.M.M_ConfigItem.GetConfig("main", "Rate", 0));
             server.Files.Remove("update.ini");
             Button("检查更新").PerformClick();
             Assert.True(Ui.Pump(() => Status == "没有检测到更新" && Button("检查更新").Enabled));

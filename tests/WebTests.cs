@@ -42,6 +42,9 @@ public class WebTests : IClassFixture<WebHost>
         Assert.Equal("q=;n=-1;f=;fi=7;other=/query.aspx?a=1&b=x&;combined=a=1&b=x;cookie=a b&c;sub=v", site.Get("/query.aspx?a=1&b=x"));
         using (HttpWebResponse r = site.Send("/query.aspx?a=1&b=x", null, q => { q.CookieContainer = null; q.Headers["Cookie"] = "group=j=keep"; }))
             Assert.Contains("group=j=keep&k=v", r.Headers["Set-Cookie"]);
+        using (HttpWebResponse r = site.Send("/query.aspx?a=1&b=x", null, q => { q.CookieContainer = null; q.Headers["Cookie"] = "group=j=keep&k=old"; }))
+            Assert.Contains("group=j=keep&k=v", r.Headers["Set-Cookie"]);
+        Assert.StartsWith("q=;n=-1;", site.Get("/query.aspx"));
     }
 
     string WithReferer(string path, string referer)
@@ -63,6 +66,8 @@ public class WebTests : IClassFixture<WebHost>
         Assert.Equal("False", site.Get("/safety.aspx?op=post"));
         Assert.Equal("True", WithReferer("/safety.aspx?op=post", site.Url + "/form.aspx"));
         Assert.StartsWith("<p>Error 9</p>", WithReferer("/safety.aspx?op=post&ter=1", "http://example.invalid/form.aspx"));
+        Assert.Equal("True", WithReferer("/safety.aspx?op=post", site.Url.Replace("http:", "https:") + "/form.aspx"));
+        Assert.Equal("False", WithReferer("/safety.aspx?op=post", site.Url.Replace("://127.0.0.1", "://127.0.0.1.example.invalid") + "/form.aspx"));
 
         Assert.Equal("True", WithReferer("/safety.aspx?op=refer", site.Url + "/Login.aspx?x=1"));
         Assert.Equal("True", WithReferer("/safety.aspx?op=refer", site.Url + "/dir/SendMail.aspx"));

@@ -110,6 +110,12 @@ public class WinFormsTests
         DragEventArgs refused = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { bin }), 0, 0, 0, DragDropEffects.All, DragDropEffects.None);
         Ui.Raise(p, "OnDragEnter", refused);
         Assert.Equal(DragDropEffects.None, refused.Effect);
+
+        DropTarget unfiltered = new DropTarget();
+        new FileDropHelper(unfiltered);
+        DragEventArgs noFilter = new DragEventArgs(new DataObject(DataFormats.FileDrop, new[] { txt }), 0, 0, 0, DragDropEffects.All, DragDropEffects.None);
+        Ui.Raise(unfiltered, "OnDragEnter", noFilter);
+        Assert.Equal(DragDropEffects.None, noFilter.Effect);
     }
 
     [Fact]
@@ -122,6 +128,9 @@ public class WinFormsTests
         f.Close();
         Assert.False(f.IsDisposed);
         Assert.True(Ui.Pump(() => f.IsDisposed));
+
+        SlideForm horizontal = new SlideForm { MoveSpeedY = 0 };
+        Assert.True(System.ComponentModel.TypeDescriptor.GetProperties(horizontal)["MoveSpeedY"].ShouldSerializeValue(horizontal));
     }
 
     static Bitmap Screenshot(Control c)
@@ -152,6 +161,9 @@ public class WinFormsTests
             Assert.Equal(Color.Lime.ToArgb(), shot.GetPixel(10, shot.Height - 1).ToArgb());
         }
         f.Close();
+
+        GradientBanner plain = new GradientBanner();
+        Assert.All(new[] { "ShowBottomBorder", "TextAlign" }, name => Assert.False(System.ComponentModel.TypeDescriptor.GetProperties(plain)[name].ShouldSerializeValue(plain), name));
     }
 
     [Fact]
@@ -173,6 +185,13 @@ public class WinFormsTests
         esc.Show();
         Ui.Raise(esc, "OnKeyDown", new KeyEventArgs(Keys.Escape));
         Assert.Equal(DialogResult.Cancel, esc.DialogResult);
+
+        red.Location = new Point(0, 0);
+        Cursor.Position = new Point(2, 2);
+        ScreenColorCap corner = new ScreenColorCap();
+        corner.Show();
+        Assert.True(Ui.Pump(() => corner.SelectedColor.ToArgb() == Color.Red.ToArgb()));
+        corner.Close();
         red.Close();
     }
 }

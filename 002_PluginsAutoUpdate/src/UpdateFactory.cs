@@ -179,6 +179,7 @@ namespace Plugins.AutoUpdate
         private void DownloadUpdateFileProcess(object sender, DoWorkEventArgs e)
         {
             string path = this.root + @"\update.ini";
+            this.uic = null;
             if (File.Exists(path))
             {
                 File.Delete(path);
@@ -203,7 +204,7 @@ namespace Plugins.AutoUpdate
                 {
                     string[] strArray = str.Split(new char[] { '|' });
                     string[] strArray2 = config.GetConfigNode("ConfigChange")[str].Split(new char[] { '|' });
-                    string config3 = config.GetConfig(strArray[0], strArray[1], null);
+                    string config3 = Module.M.M_ConfigItem.GetConfig(strArray[0], strArray[1], null);
                     if (config3 != null)
                     {
                         string strA = strArray2[0];
@@ -215,31 +216,31 @@ namespace Plugins.AutoUpdate
                                 {
                                     if (strArray2[1].ToLower() == config3.ToLower())
                                     {
-                                        config.SetConfig(strArray[0], strArray[1], strArray2[1]);
+                                        Module.M.M_ConfigItem.SetConfig(strArray[0], strArray[1], strArray2[2]);
                                     }
                                 }
                                 else if (strA == "!=")
                                 {
                                     if (strArray2[1].ToLower() != config3.ToLower())
                                     {
-                                        config.SetConfig(strArray[0], strArray[1], strArray2[2]);
+                                        Module.M.M_ConfigItem.SetConfig(strArray[0], strArray[1], strArray2[2]);
                                     }
                                 }
                                 else if (strA == "><")
                                 {
-                                    if (config3.IndexOf(strArray2[1].ToLower()) == -1)
+                                    if (config3.ToLower().IndexOf(strArray2[1].ToLower()) == -1)
                                     {
-                                        config.SetConfig(strArray[0], strArray[1], strArray2[2]);
+                                        Module.M.M_ConfigItem.SetConfig(strArray[0], strArray[1], strArray2[2]);
                                     }
                                 }
-                                else if ((strA == "<>") && (config3.IndexOf(strArray2[1].ToLower()) != -1))
+                                else if ((strA == "<>") && (config3.ToLower().IndexOf(strArray2[1].ToLower()) != -1))
                                 {
-                                    config.SetConfig(strArray[0], strArray[1], strArray2[2]);
+                                    Module.M.M_ConfigItem.SetConfig(strArray[0], strArray[1], strArray2[2]);
                                 }
                             }
                             else
                             {
-                                config.SetConfig(strArray[0], strArray[1], strArray2[1]);
+                                Module.M.M_ConfigItem.SetConfig(strArray[0], strArray[1], strArray2[1]);
                             }
                         }
                     }

@@ -17,19 +17,19 @@ namespace FSLib.Dialogs
         {
             public uint cbSize;
             public uint fMask;
-            public int hwnd;
+            public IntPtr hwnd;
             public string lpVerb;
             public string lpFile;
             public string lpParameters;
             public string lpDirectory;
             public int nShow;
-            public int hInstApp;
-            public int lpIDList;
+            public IntPtr hInstApp;
+            public IntPtr lpIDList;
             public string lpClass;
-            public int hekyClass;
+            public IntPtr hekyClass;
             public uint dwHostkey;
-            public int hIcon;
-            public int hProcess;
+            public IntPtr hIcon;
+            public IntPtr hProcess;
         }
 
         [DllImport("Shell32.dll", SetLastError = true, CharSet = CharSet.Unicode, ExactSpelling = true, EntryPoint = "ShellExecuteExA")]

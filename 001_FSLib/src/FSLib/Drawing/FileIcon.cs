@@ -19,7 +19,7 @@ namespace FSLib.Drawing
         //extract file associated icon
         [DllImport("shell32.dll")]
         public extern static int ExtractIconEx(string lpszFile, int nIconIndex,
-           ref int phiconLarge, ref int phiconSmall, long nIcons);
+           ref int phiconLarge, ref int phiconSmall, int nIcons);
 
         [DllImport("user32.dll")]
         public extern static int DestroyIcon(int hIcon);
@@ -56,7 +56,8 @@ namespace FSLib.Drawing
             System.Drawing.Icon icon;
             int x = ExtractIcon(parentHandler.ToInt32 (), filename, Index);
             if (x == 0) return null;
-            icon = System.Drawing.Icon.FromHandle(new IntPtr(x));
+            icon = (System.Drawing.Icon)System.Drawing.Icon.FromHandle(new IntPtr(x)).Clone();
+            DestroyIcon(x);
             return (icon);
         }
         public static System.Drawing.Icon GetIcon(IntPtr _ip, string icon)

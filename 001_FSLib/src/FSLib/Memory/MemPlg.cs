@@ -42,10 +42,12 @@ namespace FSLib.Memory
         public static bool CollectMemory(int ProcessID)
         {
             if (!IsWinNT()) return false;
-            System.Diagnostics.Process pro = System.Diagnostics.Process.GetProcessById(ProcessID);
-            if ((pro != null) && (!pro.HasExited))
+            using (System.Diagnostics.Process pro = System.Diagnostics.Process.GetProcessById(ProcessID))
             {
-                return (SetProcessWorkingSetSize(pro.Handle.ToInt32(), -1, -1) != 0);
+                if ((pro != null) && (!pro.HasExited))
+                {
+                    return (SetProcessWorkingSetSize(pro.Handle.ToInt32(), -1, -1) != 0);
+                }
             }
             return false;
         }
@@ -61,6 +63,7 @@ namespace FSLib.Memory
                 {
                     SetProcessWorkingSetSize(pro.Handle.ToInt32(), -1, -1);
                 }
+                pro.Dispose();
             }
         }
     }

@@ -86,6 +86,7 @@ namespace FSLib.Misc
             int ivalue;
             if (svalue == null || !int.TryParse(svalue, out ivalue))
             {
+                ckey.Close();
                 return false;
             }
 
@@ -104,6 +105,7 @@ namespace FSLib.Misc
 
             SendMessageTimeout(HWND_BROADCAST, WM_WININICHANGE, SPI_SETNONCLIENTMETRICS, 0, SMTO_ABORTIFHUNG, 10000, didw = 0);
 
+            ckey.Close();
             return true;
         }
     }

@@ -24,13 +24,13 @@ namespace FSLib.Win32API
 	public struct BITMAP
 	{
 		/// <summary> 位图类型 </summary>
-		public long		bmType;
+		public int		bmType;
 		/// <summary> 宽度 </summary>
-		public long		bmWidth;
+		public int		bmWidth;
 		/// <summary> 高度 </summary>
-		public long		bmHeight;
+		public int		bmHeight;
 		/// <summary> 每行扫描线的字节数 </summary>
-		public long		bmWidthBytes;
+		public int		bmWidthBytes;
 		/// <summary> 颜色平面数 </summary>
 		public short	bmPlanes;
 		/// <summary> 每个像素的位数 </summary>

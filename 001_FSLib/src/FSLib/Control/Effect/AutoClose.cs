@@ -20,7 +20,7 @@ namespace FSLib.Control.Effect
         {
             _container = parent;
             _timer = new System.Timers.Timer();
-            _timer.Interval = interval;
+            if (interval > 0) _timer.Interval = interval;
             _timer.AutoReset = false;
             _timer.Elapsed += new ElapsedEventHandler(_timer_Elapsed);
             _timer.SynchronizingObject = parent;

@@ -57,7 +57,7 @@ namespace FSLib.Control.Effect
         /// 允许拖放的类型
         /// </summary>
         public DropType DropTypeEnable { get; set; }
-        private String _filetypefilter;
+        private String _filetypefilter = "|";
         /// <summary>
         /// 允许的文件类型（扩展名，不包含"."）允许多个用"|"分开如"htm|html"
         /// </summary>

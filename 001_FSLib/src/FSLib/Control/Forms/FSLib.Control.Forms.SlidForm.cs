@@ -289,7 +289,7 @@ namespace FSLib.Control.Forms
         /// <summary>
         /// 垂直方向移动速度，单位为像素。为0时不做移动
         /// </summary>
-        [Description("垂直方向移动速度，单位为像素。为0时不做移动"), DefaultValue(0), Category("动画"), DisplayName("垂直方向移动速度")]
+        [Description("垂直方向移动速度，单位为像素。为0时不做移动"), DefaultValue(7), Category("动画"), DisplayName("垂直方向移动速度")]
         public int MoveSpeedY
         {
             get { return speedY; }

@@ -120,7 +120,7 @@ namespace FSLib.Control.Forms
         protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
         {
             base.OnPaint(e);
-            Graphics g = this.CreateGraphics();
+            Graphics g = e.Graphics;
             Rectangle rf = new Rectangle(0, 0, Width, Height);
             // The brush spans the whole client area so the gradient runs edge to edge in the
             // DrawType direction.
@@ -175,11 +175,11 @@ namespace FSLib.Control.Forms
                 // Example: a 100-high image in a 60-high banner with padding 5 is drawn 50 high.
                 float Imgheight = _image.Height;
                 float ImgWidth = _image.Width;
-                if (Imgheight > Height)
+                if (Imgheight > Height - _displayPadding * 2)
                 {
                     Imgheight = Height - _displayPadding * 2;
                 }
-                if (ImgWidth > Width)
+                if (ImgWidth > Width - _displayPadding * 2)
                 {
                     ImgWidth = Width - _displayPadding * 2;
                 }
@@ -203,10 +203,13 @@ namespace FSLib.Control.Forms
             if (this.ShowBottomBorder)
             {
                 // A full-width strip BottomBorderHeight pixels tall, flush with the bottom edge.
-                g.FillRectangle(new SolidBrush(BottomBorderColor), new Rectangle(0, Height - BottomBorderHeight, Width, BottomBorderHeight));
+                using (SolidBrush border = new SolidBrush(BottomBorderColor))
+                    g.FillRectangle(border, new Rectangle(0, Height - BottomBorderHeight, Width, BottomBorderHeight));
             }
-            // The Graphics came from CreateGraphics, so this method owns it and releases it here.
-            g.Dispose();
+            // The Graphics belongs to the paint event; only the brushes made here are released.
+            brh.Dispose();
+            Txt.Dispose();
+            BrTxt.Dispose();
         }
 
         public GradientBanner():this(Color.RoyalBlue,Color.White)
@@ -231,6 +234,7 @@ namespace FSLib.Control.Forms
             this.BriefTextIndent = 20;
             this.BriefLineSpace = 10;
             _text = "横幅标题";
+            m_ShowBottomBorder = true;
             _textAlignType = TextAlignType.MiddleLeft;
             _displayPadding = 5;
             // Docked to the top by default, so the banner stretches across the width of its
@@ -292,7 +296,7 @@ namespace FSLib.Control.Forms
         /// <summary>
         /// 显示的文本
         /// </summary>
-        [DisplayName("要显示的标题"),DefaultValue("显示标题"), Category("横幅外观"), Description("要显示的标题")]
+        [DisplayName("要显示的标题"),DefaultValue("横幅标题"), Category("横幅外观"), Description("要显示的标题")]
         public string DisplayTitle
         {
             get { return _text; }
@@ -313,7 +317,7 @@ namespace FSLib.Control.Forms
         /// 文本对齐
         /// </summary>
         [Category("横幅外观"), Description("标签文本的对齐方式"), DisplayName("标签文本的对齐方式")
-            , DefaultValue(TextAlignType.MiddleCenter)]
+            , DefaultValue(TextAlignType.MiddleLeft)]
         public TextAlignType TextAlign
         {
             get { return _textAlignType; }

@@ -60,12 +60,14 @@ namespace FSLib.Control.Forms
 
         private void tmr_Tick(object sender, EventArgs e)
         {
-            // Only the 11 x 11 block round the pointer is copied, at its screen coordinates.
+            // Only the 11 x 11 block round the pointer, as far as it lies on the screen, is copied,
+            // at its screen coordinates.
             System.Drawing.Point p = MousePosition;
+            int left = Math.Max(p.X - 5, 0), top = Math.Max(p.Y - 5, 0);
             using (Bitmap img = new Bitmap(p.X + 6, p.Y + 6))
             {
                 using (Graphics g = Graphics.FromImage(img))
-                    g.CopyFromScreen(p.X - 5, p.Y - 5, p.X - 5, p.Y - 5, new Size(11, 11));
+                    g.CopyFromScreen(left, top, left, top, new Size(p.X + 6 - left, p.Y + 6 - top));
                 SetData(p.X, p.Y, img);
             }
         }
@@ -256,8 +258,8 @@ namespace FSLib.Control.Forms
 
         /// <summary>
         /// Reads the pointer from MousePosition, not from x and y. img is indexed in screen
-        /// coordinates and must reach at least 5 pixels past the pointer on every side, or GetPixel
-        /// throws.
+        /// coordinates and must hold the pointer's pixel; cells outside it, as near the top or left
+        /// edge of the screen, show the form's back colour.
         /// </summary>
         public void SetData(int x, int y, Bitmap img)
         {
@@ -289,9 +291,10 @@ namespace FSLib.Control.Forms
             {
                 for (int l = 0; l <= _totalHeight - 1; l++)
                 {
-                    b = new SolidBrush(img.GetPixel(i + k, j + l));
+                    b = new SolidBrush(i + k < 0 || j + l < 0 || i + k >= img.Width || j + l >= img.Height ? this.BackColor : img.GetPixel(i + k, j + l));
                     // Cell (k, l) fills the 10 x 10 interior one pixel inside its grid lines.
                     g.FillRectangle((Brush)b, new Rectangle(baseX + (k * (_boxSize + 1) + 1), baseY + (l * (_boxSize + 1) + 1), _boxSize, _boxSize));
+                    b.Dispose();
                 }
             }
             g.DrawLine(_bp, baseX - 5, yz, baseX + tx + 5, yz);
@@ -300,7 +303,9 @@ namespace FSLib.Control.Forms
 
             //设置预览图的颜色
             this._SelectColor = img.GetPixel(this._mlx, this._mly);
-            g.FillRectangle(new SolidBrush(this._SelectColor), new Rectangle(baseX + tx + 11, baseY + 1, _PreviewBoxSize, _PreviewBoxSize));
+            b = new SolidBrush(this._SelectColor);
+            g.FillRectangle(b, new Rectangle(baseX + tx + 11, baseY + 1, _PreviewBoxSize, _PreviewBoxSize));
+            b.Dispose();
             csrgb.Text = ColorHelper.TransFormColor2String(this._SelectColor, true);
             g.Dispose();
         }

@@ -13,9 +13,8 @@ namespace FSLib.IOHelper.SerilizeHelper
         public static void SerilizeToFile(object ObjectToSerilize, string FileName)
         {
             BinaryFormatter formatter = new BinaryFormatter();
-            FileStream fs = new FileStream(FileName, FileMode.Create);
-            formatter.Serialize(fs, ObjectToSerilize);
-            fs.Close();
+            using (FileStream fs = new FileStream(FileName, FileMode.Create))
+                formatter.Serialize(fs, ObjectToSerilize);
         }
         /// <summary>
         /// 从文件中加载并反序列化类
@@ -25,10 +24,8 @@ namespace FSLib.IOHelper.SerilizeHelper
         public static object DeserilizeFromFile(string FileName)
         {
             BinaryFormatter formatter = new BinaryFormatter();
-            FileStream fs = new FileStream(FileName, FileMode.Open);
-            object result = formatter.Deserialize(fs);
-            fs.Close();
-            return result;
+            using (FileStream fs = new FileStream(FileName, FileMode.Open))
+                return formatter.Deserialize(fs);
         }
     }
 }

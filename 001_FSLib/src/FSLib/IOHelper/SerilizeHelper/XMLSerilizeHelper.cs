@@ -16,9 +16,8 @@ namespace FSLib.IOHelper.SerilizeHelper
                 objType = ObjectToSerilize.GetType();
             XmlSerializer fmt = new XmlSerializer(objType);
             // FileMode.Create overwrites any existing file with the same name.
-            FileStream fs = new FileStream(FileName, FileMode.Create);
-            fmt.Serialize(fs, ObjectToSerilize);
-            fs.Close();
+            using (FileStream fs = new FileStream(FileName, FileMode.Create))
+                fmt.Serialize(fs, ObjectToSerilize);
         }
         /// <summary>
         /// Xml序列化到内存流.
@@ -38,10 +37,8 @@ namespace FSLib.IOHelper.SerilizeHelper
         {
             // objType must be the type that was used when the data was serialized.
             XmlSerializer fmt = new XmlSerializer(objType);
-            FileStream fs = new FileStream(FileName, FileMode.Open);
-            object o = fmt.Deserialize(fs);
-            fs.Close();
-            return o;
+            using (FileStream fs = new FileStream(FileName, FileMode.Open))
+                return fmt.Deserialize(fs);
         }
 
         public static object DeserilizeFromStream(System.Type objType, Stream stream)

@@ -114,7 +114,7 @@ namespace FSLib.IOHelper.Storage
     public enum StorageTransactedMode : uint
     {
         /// <summary> 对磁盘直接操作，当IStorage 对象调用Commit 后，所有操作将被永久保存 </summary>
-        Direct = 0x00400000,
+        Direct = 0x00000000,
 
         /// <summary> 事务操作，当IStorage 对象调用Commit 后，只有在调用flush 方法后操作才被永久保存，依赖于raw 的性能，可以用于存储对性能要求比较高的应用 </summary>
         Transacted = 0x00010000,

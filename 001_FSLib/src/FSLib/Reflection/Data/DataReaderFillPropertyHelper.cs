@@ -4,6 +4,7 @@ using System.Text;
 using System.Data;
 using System.Data.Common;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace FSLib.Reflection.Data {
     /// <summary>
@@ -33,13 +34,14 @@ namespace FSLib.Reflection.Data {
         /// <param name="dr"></param>
         /// <param name="TypeName">要创建的类型</param>
         /// <returns></returns>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static object FillPropertyWithDataReader(System.Data.Common.DbDataReader dr, string TypeName, string assemblyPath) {
-            // The type name is also the cache key, so an empty name is rejected before any lookup.
+            // The type name is also part of the cache key, so an empty name is rejected before any
+            // lookup.
             if (string.IsNullOrEmpty(TypeName)) { throw new Exception("类型名不能为空"); }
             //尝试从缓冲中读取类型信息
             if (typelist == null && System.Web.HttpContext.Current != null) {
-                // All three entry points share this one dictionary under the same web cache key,
-                // so a type cached here is reused by the SQL builders.
+                // All three entry points share this one dictionary under the same web cache key.
                 typelist = FSLib.Web.Cache.FSCache.ReadObject("$fs$refection$datafiller$typecache$") as Dictionary<string, CachedTypeInfo>;
             }
             // Outside a web request, the dictionary lives only in the static field.
@@ -50,22 +52,22 @@ namespace FSLib.Reflection.Data {
                 }
             }
             CachedTypeInfo t;
-            // Column ordinals are fixed by the first reader seen for this type name. Later readers
-            // must return the same columns in the same order, or values land in the wrong
-            // properties.
-            if (!typelist.ContainsKey(TypeName)) {
+            // Column ordinals belong to the reader's columns, so the cache key is the type name
+            // followed by the column names: each column list gets an entry of its own.
+            string key = TypeName;
+            for (int i = 0; i < dr.FieldCount; i++) key += "|" + dr.GetName(i);
+            if (!typelist.ContainsKey(key)) {
                 if (!string.IsNullOrEmpty(assemblyPath)) {
-                    // assemblyPath goes to Assembly.Load, which takes an assembly name rather than
-                    // a file path.
+                    // assemblyPath goes to Assembly.LoadFrom, which takes the assembly's file path.
                     t = new CachedTypeInfo(TypeName, assemblyPath, dr);
                 }
                 else {
                     t = new CachedTypeInfo(TypeName, dr);
                 }
-                typelist.Add(TypeName, t);
+                typelist.Add(key, t);
             }
             else {
-                t = typelist[TypeName];
+                t = typelist[key];
             }
             return t.Instance(dr);
         }
@@ -75,6 +77,7 @@ namespace FSLib.Reflection.Data {
         /// <param name="obj"></param>
         /// <remarks>作用对象类型中一定要包含所有的SQL列，只能包含基本类型，不能包含复杂类</remarks>
         /// <returns></returns>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static FSLib.Web.SqlHelper.SQLBuilder.SqlInsert CreateSqlConsFromObject(object obj, string tablename) {
             if (obj == null) { throw new Exception("对象不能为空"); }
             //尝试从缓冲中读取类型信息
@@ -90,7 +93,7 @@ namespace FSLib.Reflection.Data {
             CachedTypeInfo t;
             Type tobj = obj.GetType();
             // This path keys by FullName, while the reader path keys by whatever name the caller
-            // passed. An entry added here has no column map until a reader fills it.
+            // passed, followed by the reader's column names.
             if (!typelist.ContainsKey(tobj.FullName)) {
                 t = new CachedTypeInfo(tobj);
                 typelist.Add(tobj.FullName, t);
@@ -109,6 +112,7 @@ namespace FSLib.Reflection.Data {
         /// <param name="filter"></param>
         /// <remarks>作用对象类型中一定要包含所有的SQL列，只能包含基本类型，不能包含复杂类</remarks>
         /// <returns></returns>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public static FSLib.Web.SqlHelper.SQLBuilder.Update CreateSqlConsFromObject(object obj, string tablename, string filter) {
             if (obj == null) { throw new Exception("对象不能为空"); }
             //尝试从缓冲中读取类型信息
@@ -196,9 +200,9 @@ namespace FSLib.Reflection.Data {
             /// 从程序集创建类型信息
             /// </summary>
             /// <param name="TypeName">类型名</param>
-            /// <param name="assemblyPath">程序集名</param>
+            /// <param name="assemblyPath">程序集文件路径</param>
             public CachedTypeInfo(string TypeName, string assemblyPath, DbDataReader dr) {
-                Type T = Assembly.Load(assemblyPath).GetType(TypeName, true, false);
+                Type T = Assembly.LoadFrom(assemblyPath).GetType(TypeName, true, false);
                 // The type needs a public parameterless constructor. Without one, _constructor is
                 // null and Instance fails.
                 _constructor = T.GetConstructor(new Type[] { });
@@ -221,9 +225,9 @@ namespace FSLib.Reflection.Data {
             /// 从程序集创建类型信息
             /// </summary>
             /// <param name="TypeName">类型名</param>
-            /// <param name="assemblyPath">程序集名</param>
+            /// <param name="assemblyPath">程序集文件路径</param>
             public CachedTypeInfo(string TypeName, string assemblyPath) {
-                Type T = Assembly.Load(assemblyPath).GetType(TypeName, true, false);
+                Type T = Assembly.LoadFrom(assemblyPath).GetType(TypeName, true, false);
                 _constructor = T.GetConstructor(new Type[] { });
                 _propertys = T.GetProperties();
             }
@@ -260,8 +264,9 @@ namespace FSLib.Reflection.Data {
                 Dictionary<string, int> cols = new Dictionary<string, int>();
                 Dictionary<int, Type> idxfieldtype = new Dictionary<int, Type>();
                 for (int i = 0; i < dr.FieldCount; i++) {
-                    // Two columns whose names differ only by case make Add throw.
-                    cols.Add(dr.GetName(i).ToLower(), i);
+                    // Of two columns whose names differ only by case, or repeat in a join, the first
+                    // is used.
+                    if (!cols.ContainsKey(dr.GetName(i).ToLower())) cols.Add(dr.GetName(i).ToLower(), i);
                     idxfieldtype.Add(i, dr.GetFieldType(i));
                 }
                 for (int i = 0; i < _propertys.Length; i++) {
@@ -395,9 +400,10 @@ namespace FSLib.Reflection.Data {
                             sb.AddElement(_propertys[i].Name, (string) p.GetValue(obj, null), FSLib.Web.SqlHelper.SQLBuilder.SQLBuilderBase.ColType.Str);
                             break;
                         default:
-                            // Every other type goes out as its ToString text tagged as Number. A
-                            // null value here throws before anything is added.
-                            sb.AddElement(new FSLib.Web.SqlHelper.SQLBuilder.SQLBuilderBase.SqlValueElement(_propertys[i].Name, p.GetValue(obj, null).ToString(), FSLib.Web.SqlHelper.SQLBuilder.SQLBuilderBase.ColType.Number));
+                            // Every other type goes out as its invariant text tagged as Number; a
+                            // null value, such as an empty Nullable, goes out as NULL.
+                            object v = p.GetValue(obj, null);
+                            sb.AddElement(new FSLib.Web.SqlHelper.SQLBuilder.SQLBuilderBase.SqlValueElement(_propertys[i].Name, v == null ? "NULL" : Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture), v == null ? FSLib.Web.SqlHelper.SQLBuilder.SQLBuilderBase.ColType.Eval : FSLib.Web.SqlHelper.SQLBuilder.SQLBuilderBase.ColType.Number));
                             break;
                     }
                 }

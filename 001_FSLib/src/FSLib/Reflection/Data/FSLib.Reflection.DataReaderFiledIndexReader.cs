@@ -16,9 +16,9 @@ namespace FSLib.Reflection.Data
             var indexs = new Dictionary<string, int>();
             for (int i = 0; i < dr.FieldCount; i++)
             {
-                // Add throws when a column name repeats, for example two columns aliased Id in a
-                // join.
-                indexs.Add(dr.GetName(i), i);
+                // When a column name repeats, for example two columns aliased Id in a join, the
+                // first one is kept.
+                if (!indexs.ContainsKey(dr.GetName(i))) indexs.Add(dr.GetName(i), i);
             }
             return indexs;
         }

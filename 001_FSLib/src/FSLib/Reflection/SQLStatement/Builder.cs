@@ -35,23 +35,29 @@ namespace FSLib.Reflection.SQLStatement
                 {
                     lock (_propsLock)
                     {
-                        _props = new Dictionary<string, PropertyInfo[]>();
-                        if (WebHelper.IsInWebMode)
+                        if (_props == null)
                         {
-                            FSCache.AddCache(_props, "$FSLib.reflection.sqlstatement._props$", string.Empty, "类型缓冲对象");
+                            _props = new Dictionary<string, PropertyInfo[]>();
+                            if (WebHelper.IsInWebMode)
+                            {
+                                FSCache.AddCache(_props, "$FSLib.reflection.sqlstatement._props$", string.Empty, "类型缓冲对象");
+                            }
                         }
                     }
                 }
             }
 
             Type objType = obj.GetType();
-            // Entries are keyed by the short type name, so types with the same name in different
-            // namespaces share one entry.
-            if (!_props.ContainsKey(objType.Name))
+            // Entries are keyed by the full type name, so types with the same name in different
+            // namespaces get entries of their own.
+            lock (_propsLock)
             {
-                _props.Add(objType.Name, objType.GetProperties(BindingFlags.Public));
+                if (!_props.ContainsKey(objType.FullName))
+                {
+                    _props.Add(objType.FullName, objType.GetProperties(BindingFlags.Public | BindingFlags.Instance));
+                }
+                return _props[objType.FullName];
             }
-            return _props[objType.Name];
         }
 
         public static string GetInsertStringFromObject(string tableName, object model)

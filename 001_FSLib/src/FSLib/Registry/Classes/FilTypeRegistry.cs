@@ -73,11 +73,11 @@ namespace FSLib.Registry.Classes
             { }
             public FileExtensionRegistryInfo(string extension)
             {
-                this.FileExtensionName = extension;
                 if (!extension.StartsWith("."))
                 {
                     extension = "." + extension;
                 }
+                this.FileExtensionName = extension;
                 RegistryKey key = Registry.ClassesRoot.OpenSubKey(extension);
                 if (key == null)
                     throw new FileExtensionRegistryInfoNotFoundException(extension);
@@ -160,6 +160,7 @@ namespace FSLib.Registry.Classes
                         else
                             subkey.Close();
                     }
+                    keyOWPL.Close();
                 }
 
                 if (string.IsNullOrEmpty(feri.PerceivedType))
@@ -340,7 +341,7 @@ namespace FSLib.Registry.Classes
                         ShellActionInfo info = new ShellActionInfo();
                         info.ActionName = subkey;
                         info.IsDisabled = subkeyKey.GetValue("LegacyDisable", null) == null ? false : true;
-                        info.IsDefault = subkey == this.DefaultShell;
+                        info.IsDefault = string.Equals(subkey, this.DefaultShell, StringComparison.OrdinalIgnoreCase);
                         ShellActionInfo shellActionInfo = info;
                         shellActionInfo.ActionDescription = subkeyKey.GetValue(string.Empty, string.Empty) as string;
                         RegistryKey commandKey = subkeyKey.OpenSubKey("Command");
@@ -364,6 +365,7 @@ namespace FSLib.Registry.Classes
                             shellActionInfo.DropTarget = string.Empty;
                         }
                         Shell.Add(subkey, shellActionInfo);
+                        subkeyKey.Close();
                     }
                     keyShell.Close();
                 }
@@ -456,17 +458,17 @@ namespace FSLib.Registry.Classes
                         RegistryKey subkeyKey = shellKey.OpenSubKey(subkey, true);
                         if (subkeyKey == null)
                             subkeyKey = shellKey.CreateSubKey(subkey, RegistryKeyPermissionCheck.ReadWriteSubTree);
-                        subkeyKey.SetValue(string.Empty, ftri.Shell[subkey].ActionDescription);
+                        subkeyKey.SetValue(string.Empty, ftri.Shell[subkey].ActionDescription ?? string.Empty);
                         
                         RegistryKey sub = subkeyKey.OpenSubKey("Command", true);
                         if (sub == null)
                             sub = subkeyKey.CreateSubKey("Command", RegistryKeyPermissionCheck.ReadWriteSubTree);
-                        sub.SetValue(string.Empty, ftri.Shell[subkey].ActionCommand);
+                        sub.SetValue(string.Empty, ftri.Shell[subkey].ActionCommand ?? string.Empty);
                         sub.Close();
                         sub = subkeyKey.OpenSubKey("DropTarget", true);
                         if(sub==null)
                             sub=subkeyKey.CreateSubKey("DropTarget",RegistryKeyPermissionCheck.ReadWriteSubTree);
-                        sub.SetValue(string.Empty, ftri.Shell[subkey].DropTarget);
+                        sub.SetValue(string.Empty, ftri.Shell[subkey].DropTarget ?? string.Empty);
                         sub.Close();
                         if (ftri.Shell[subkey].IsDisabled)
                             subkeyKey.SetValue("LegacyDisable", string.Empty);
@@ -503,6 +505,11 @@ namespace FSLib.Registry.Classes
                     RegistryKey cmhKey = shellexKey.OpenSubKey("ContextMenuHandlers", true);
                     if (cmhKey == null)
                         cmhKey = shellexKey.CreateSubKey("ContextMenuHandlers", RegistryKeyPermissionCheck.ReadWriteSubTree);
+                    foreach (string key in cmhKey.GetSubKeyNames())
+                    {
+                        if (!ftri.ContextMenuHandlers.ContainsKey(key))
+                            cmhKey.DeleteSubKeyTree(key);
+                    }
                     foreach (string key in ftri.ContextMenuHandlers.Keys)
                     {
                         RegistryKey subKey = cmhKey.OpenSubKey(key, true);

@@ -15,6 +15,7 @@ namespace FSLib.Value.Numer
             long temp;
             long temp1;
             string res="";
+            if (v < 0) return v.ToString("X");
             while (k > 0)
             {
                 temp1 = System.Convert.ToInt64(Math.Floor((decimal)k / 16m));

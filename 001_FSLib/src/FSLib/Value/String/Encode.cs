@@ -243,10 +243,12 @@ namespace FSLib.Value.String
         {
             StringBuilder sb = new StringBuilder();
             object rt;
+            bool first = true;
             foreach (object item in obj)
             {
                 rt = item;
-                if (sb.Length > 0) sb.Append(spliter);
+                if (!first) sb.Append(spliter);
+                first = false;
                 sb.Append(rt.ToString());
             }
             return sb.ToString();

@@ -122,8 +122,9 @@ namespace FSLib.Value.String
             //如果加密
             if (Encode)
             {
-                //截一部分串
-                return IP.Substring(0, IP.IndexOf(".", IP.IndexOf(".") + 1)) + ".*.*";
+                //截一部分串，不足两段(如IPv6地址)时全部隐藏
+                int end = IP.IndexOf(".", IP.IndexOf(".") + 1);
+                return end < 0 ? "*.*.*.*" : IP.Substring(0, end) + ".*.*";
             }
             //否则直接返回
             return IP;

@@ -37,7 +37,7 @@ namespace FSLib.Web.Request
         public static int GetQueryInt(int QueryName, int DefaultValue)
         {
             int QueryResult;
-            if (!int.TryParse(System.Web.HttpContext.Current.Request.QueryString[QueryName], out QueryResult))
+            if (QueryName >= System.Web.HttpContext.Current.Request.QueryString.Count || !int.TryParse(System.Web.HttpContext.Current.Request.QueryString[QueryName], out QueryResult))
             {
                 QueryResult = DefaultValue;
             }
@@ -320,6 +320,9 @@ namespace FSLib.Web.Request
                 }
                 else
                 {
+                    // The request's parent cookie goes out with the new value, keeping its other
+                    // subkeys.
+                    if (objCookie != null) System.Web.HttpContext.Current.Response.Cookies.Set(objCookie);
                     System.Web.HttpContext.Current.Response.Cookies[BasePath].Values[CookName] = CookValue;
                 }
                 if (TimeExp > 0)

@@ -27,8 +27,9 @@ namespace FSLib.Web.Safty {
 					return false;
 				return false;
 			}
-			//SN取+7以从服务器地址截取所需对比的值
-			if ( From.Substring( 7, SN.Length ) != SN ) {
+			//取来源地址的主机名与服务器名对比
+			Uri FromUri;
+			if ( !Uri.TryCreate( From, UriKind.Absolute, out FromUri ) || string.Compare( FromUri.Host, SN, true ) != 0 ) {
 				if ( ErrorAndTrem )
 					FSLib.Web.Config.GlobalConfig.ShowError( 9 );
 				else
@@ -52,7 +53,7 @@ namespace FSLib.Web.Safty {
 		/// <param name="ErrorTermimate">验证出错时是否输出信息并终止程序</param>
 		/// <returns>True安全 | False没有通过验证</returns>
 		public static bool ValidateCheck( string ValidateKey, bool ErrorTermimate ) {
-			if ( HttpContext.Current.Session["ValidateKey"] != null && ValidateKey != "" ) {
+			if ( HttpContext.Current.Session["ValidateKey"] != null && !string.IsNullOrEmpty( ValidateKey ) ) {
 				//忽略大小写进行对比
 				ValidateKey = "|" + ValidateKey.ToUpper() + "|";
 				string ServerVKey = ( HttpContext.Current.Session["ValidateKey"] as string ).ToUpper();

@@ -146,7 +146,7 @@ namespace FSLib.Web.WebControls
         /// 信息类型为成功和错误以外时显示在信息Text之前的提示语
         /// </summary>
         [Localizable(false)]
-        [DefaultValue("100%")]
+        [DefaultValue((string)null)]
         [Bindable(true)]
         [Category("Appearance")]
         public string PreContent
@@ -247,9 +247,10 @@ namespace FSLib.Web.WebControls
             if (!string.IsNullOrEmpty(TipWidth))
             {
                 // A bare number gets "px" appended, so "300" becomes "width:300px;". Values such
-                // as "50%" or "12px" are kept as they are. TipWidth is rewritten in place, and the
-                // "px" check keeps repeated renders from appending it twice.
-                if (!TipWidth.EndsWith("%") && TipWidth.IndexOf("px") == -1) TipWidth += "px";
+                // as "50%", "12px", "2em" or "auto" are kept as they are. TipWidth is rewritten in
+                // place, and is then no bare number, so repeated renders don't append it twice.
+                int bareWidth;
+                if (int.TryParse(TipWidth, out bareWidth)) TipWidth += "px";
                 output.AddAttribute("style", "width:" + TipWidth + ";");
             }
             // Classes is indexed by the State value, so its order must match the enum: Succeed

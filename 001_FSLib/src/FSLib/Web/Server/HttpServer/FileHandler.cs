@@ -69,7 +69,7 @@ public void ProcessRequest(HttpContext context)
     }
     //取得后缀名
     string ExtensionName = string.Empty;
-    if (fileUrl.IndexOf(".") > 0)
+    if (fileUrl.LastIndexOf(".") > fileUrl.LastIndexOf("/"))
     {
         ExtensionName = fileUrl.Substring(fileUrl.LastIndexOf(".") + 1).ToLower();
     }
@@ -144,6 +144,7 @@ public void ProcessRequest(HttpContext context)
     }
     catch (Exception)
     {
+        context.Response.StatusCode = 500;
         context.Response.Write("Error While Try to write data stream.");
     }
 

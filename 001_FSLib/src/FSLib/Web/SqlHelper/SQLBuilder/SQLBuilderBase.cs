@@ -140,7 +140,7 @@ namespace FSLib.Web.SqlHelper.SQLBuilder
         {
             if (!KC.ContainsKey(Key.ToLower()))
             {
-                KC.Add(Key.ToLower(), new SqlValueElement(Key, Value.ToString(), ColType.Number));
+                KC.Add(Key.ToLower(), new SqlValueElement(Key, Value.ToString(System.Globalization.CultureInfo.InvariantCulture), ColType.Number));
             }
             return this;
         }
@@ -168,7 +168,7 @@ namespace FSLib.Web.SqlHelper.SQLBuilder
         {
             if (!KC.ContainsKey(Key.ToLower()))
             {
-                KC.Add(Key.ToLower(), new SqlValueElement(Key, Value.ToString(), ColType.Number));
+                KC.Add(Key.ToLower(), new SqlValueElement(Key, Value.ToString(System.Globalization.CultureInfo.InvariantCulture), ColType.Number));
             }
             return this;
         }
