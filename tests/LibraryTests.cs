@@ -309,5 +309,7 @@ public class LibraryTests
     public void Win32StructuresHaveTheirNativeSizes()
     {
         Assert.Equal(8 + 2 * IntPtr.Size + 4 + (IntPtr.Size == 8 ? 4 : 0), Marshal.SizeOf(typeof(FSLib.Win32API.MOUSEHOOKSTRUCT)));
+        Assert.Equal(IntPtr.Size == 8 ? 32 : 24, Marshal.SizeOf(typeof(FSLib.Win32API.BITMAP)));
+        Assert.Equal(IntPtr.Size == 8 ? 112 : 60, Marshal.SizeOf(typeof(FSLib.Dialogs.SystemFun.SHELLEXECUTEINFO)));
     }
 }
