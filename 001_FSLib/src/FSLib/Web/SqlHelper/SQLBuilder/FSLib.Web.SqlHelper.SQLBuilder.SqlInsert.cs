@@ -13,7 +13,7 @@ namespace FSLib.Web.SqlHelper.SQLBuilder
 		/// <param name="DataTableName">数据表名称</param>
         public SqlInsert(string DataTableName)
 		{
-			Sentence="INSERT INTO [" + DataTableName.Replace("{", "{{").Replace("}", "}}") + "] ({0}) VALUES ({1})";
+			Sentence="INSERT INTO [" + FormatLiteral(DataTableName) + "] ({0}) VALUES ({1})";
 		}
 		/// <summary>
 		/// 构建SQL语句

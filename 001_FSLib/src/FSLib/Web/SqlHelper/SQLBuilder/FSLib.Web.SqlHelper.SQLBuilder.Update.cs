@@ -13,7 +13,7 @@ namespace FSLib.Web.SqlHelper.SQLBuilder
 		/// <param name="DataTableName">数据表名称</param>
         public Update(string DataTableName)
 		{
-			Sentence="UPDATE [" + DataTableName.Replace("{", "{{").Replace("}", "}}") + "] SET {0} ";
+			Sentence="UPDATE [" + FormatLiteral(DataTableName) + "] SET {0} ";
 		}
 		/// <summary>
 		/// 初始化 FSLib.Web.SqlHelper.SQLBuilder.Update 的新实例
@@ -22,9 +22,9 @@ namespace FSLib.Web.SqlHelper.SQLBuilder
 		/// <param name="Exp">表达式</param>
         public Update(string DataTableName,string Exp)
 		{
-			Sentence="UPDATE [" + DataTableName.Replace("{", "{{").Replace("}", "}}") + "] SET {0} ";
+			Sentence="UPDATE [" + FormatLiteral(DataTableName) + "] SET {0} ";
 			if (Exp!="")
-				Sentence=Sentence+" WHERE " + Exp.Replace("{", "{{").Replace("}", "}}");
+				Sentence=Sentence+" WHERE " + FormatLiteral(Exp);
 		
 		}
 		/// <summary>
@@ -35,10 +35,10 @@ namespace FSLib.Web.SqlHelper.SQLBuilder
 		/// <param name="AutoChg">语句是否自动调整（以便容纳单引号之类的符号）</param>
 		public Update(string DataTableName,string Exp,bool AutoChg)
 		{
-			Sentence="UPDATE [" + DataTableName.Replace("{", "{{").Replace("}", "}}") + "] SET {0} ";
+			Sentence="UPDATE [" + FormatLiteral(DataTableName) + "] SET {0} ";
 			AutoChange=AutoChg;
 			if (Exp!="")
-				Sentence=Sentence+" WHERE " + Exp.Replace("{", "{{").Replace("}", "}}");
+				Sentence=Sentence+" WHERE " + FormatLiteral(Exp);
 		}
 		/// <summary>
 		/// 构建SQL语句

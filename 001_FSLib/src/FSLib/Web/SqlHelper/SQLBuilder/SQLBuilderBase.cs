@@ -323,6 +323,14 @@ namespace FSLib.Web.SqlHelper.SQLBuilder
         /// <returns></returns>
         public abstract string GetSQL();
 
+        /// <summary>
+        /// Doubles the braces of a text that goes into Sentence, which GetSQL passes to string.Format.
+        /// </summary>
+        protected static string FormatLiteral(string text)
+        {
+            return text.Replace("{", "{{").Replace("}", "}}");
+        }
+
 		/// <summary>
 		/// 获取Elements数量
 		/// </summary>
