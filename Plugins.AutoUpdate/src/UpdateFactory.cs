@@ -39,24 +39,24 @@ namespace Plugins.AutoUpdate
             }
         }
 
-        private string CheckFileUpdated(string f1, string v1)
+        private string CheckFileUpdated(string fileName, string version)
         {
-            string path = Application.StartupPath + @"\" + f1;
+            string path = Application.StartupPath + @"\" + fileName;
             if (!File.Exists(path))
             {
                 return "未安装";
             }
-            if (v1.IndexOf(".") > -1)
+            if (version.IndexOf(".") > -1)
             {
                 FileVersionInfo versionInfo = FileVersionInfo.GetVersionInfo(path);
-                if (versionInfo.FileVersion != v1)
+                if (versionInfo.FileVersion != version)
                 {
                     return versionInfo.FileVersion;
                 }
                 return string.Empty;
             }
-            FileInfo info2 = new FileInfo(path);
-            if (info2.Length.ToString() != v1)
+            FileInfo info = new FileInfo(path);
+            if (info.Length.ToString() != version)
             {
                 return "文件内容更新";
             }
@@ -77,52 +77,52 @@ namespace Plugins.AutoUpdate
             }
         }
 
-        private void CheckUpdateList(Config cfg, NameValueCollection nod, bool isMain)
+        private void CheckUpdateList(Config cfg, NameValueCollection section, bool isMain)
         {
-            foreach (string str in nod.Keys)
+            foreach (string name in section.Keys)
             {
-                NameValueCollection configNode = cfg.GetConfigNode(str);
-                UpdateInfoList item = new UpdateInfoList
+                NameValueCollection configNode = cfg.GetConfigNode(name);
+                UpdateInfoList list = new UpdateInfoList
                 {
                     Author = configNode["author"],
                     Checked = true,
-                    IsRequired = nod[str].Split(new char[] { '|' })[0] == "1",
+                    IsRequired = section[name].Split(new char[] { '|' })[0] == "1",
                     Title = configNode["title"],
                     FileList = new List<UpdateInfoItem>(),
-                    Version = nod[str].Split(new char[] { '|' })[1]
+                    Version = section[name].Split(new char[] { '|' })[1]
                 };
-                foreach (string str2 in configNode.Keys)
+                foreach (string key in configNode.Keys)
                 {
-                    if (str2.StartsWith("files"))
+                    if (key.StartsWith("files"))
                     {
-                        string[] strArray2 = configNode[str2].Split(new char[] { '|' });
-                        if (!IsInStartupFolder(strArray2[0]))
+                        string[] fileParts = configNode[key].Split(new char[] { '|' });
+                        if (!IsInStartupFolder(fileParts[0]))
                         {
                             continue;
                         }
-                        string nowVersion = this.CheckFileUpdated(strArray2[0], strArray2[2]);
+                        string nowVersion = this.CheckFileUpdated(fileParts[0], fileParts[2]);
                         if (!string.IsNullOrEmpty(nowVersion))
                         {
-                            UpdateInfoItem item2 = new UpdateInfoItem
+                            UpdateInfoItem file = new UpdateInfoItem
                             {
-                                DownloadUrl = strArray2[1],
-                                FileName = strArray2[0],
-                                NewVersion = strArray2[2],
+                                DownloadUrl = fileParts[1],
+                                FileName = fileParts[0],
+                                NewVersion = fileParts[2],
                                 NowVersion = nowVersion
                             };
-                            item.FileList.Add(item2);
+                            list.FileList.Add(file);
                         }
                     }
                 }
-                if (item.FileList.Count > 0)
+                if (list.FileList.Count > 0)
                 {
                     if (isMain)
                     {
-                        this.uic.UpdateMainList.Add(str, item);
+                        this.uic.UpdateMainList.Add(name, list);
                     }
                     else
                     {
-                        this.uic.UpdatePluginsList.Add(str, item);
+                        this.uic.UpdatePluginsList.Add(name, list);
                     }
                 }
             }
@@ -200,47 +200,47 @@ namespace Plugins.AutoUpdate
             }
             if ((config.GetConfigNode("ConfigChange") != null) && (config.GetConfigNode("ConfigChange").Count > 0))
             {
-                foreach (string str in config.GetConfigNode("ConfigChange").Keys)
+                foreach (string key in config.GetConfigNode("ConfigChange").Keys)
                 {
-                    string[] strArray = str.Split(new char[] { '|' });
-                    string[] strArray2 = config.GetConfigNode("ConfigChange")[str].Split(new char[] { '|' });
-                    string config3 = Module.M.M_ConfigItem.GetConfig(strArray[0], strArray[1], null);
-                    if (config3 != null)
+                    string[] target = key.Split(new char[] { '|' });
+                    string[] rule = config.GetConfigNode("ConfigChange")[key].Split(new char[] { '|' });
+                    string current = Module.M.M_ConfigItem.GetConfig(target[0], target[1], null);
+                    if (current != null)
                     {
-                        string strA = strArray2[0];
-                        if (strA != null)
+                        string op = rule[0];
+                        if (op != null)
                         {
-                            if (!(strA == "*"))
+                            if (op != "*")
                             {
-                                if (strA == "=")
+                                if (op == "=")
                                 {
-                                    if (strArray2[1].ToLower() == config3.ToLower())
+                                    if (rule[1].ToLower() == current.ToLower())
                                     {
-                                        Module.M.M_ConfigItem.SetConfig(strArray[0], strArray[1], strArray2[2]);
+                                        Module.M.M_ConfigItem.SetConfig(target[0], target[1], rule[2]);
                                     }
                                 }
-                                else if (strA == "!=")
+                                else if (op == "!=")
                                 {
-                                    if (strArray2[1].ToLower() != config3.ToLower())
+                                    if (rule[1].ToLower() != current.ToLower())
                                     {
-                                        Module.M.M_ConfigItem.SetConfig(strArray[0], strArray[1], strArray2[2]);
+                                        Module.M.M_ConfigItem.SetConfig(target[0], target[1], rule[2]);
                                     }
                                 }
-                                else if (strA == "><")
+                                else if (op == "><")
                                 {
-                                    if (config3.ToLower().IndexOf(strArray2[1].ToLower()) == -1)
+                                    if (current.ToLower().IndexOf(rule[1].ToLower()) == -1)
                                     {
-                                        Module.M.M_ConfigItem.SetConfig(strArray[0], strArray[1], strArray2[2]);
+                                        Module.M.M_ConfigItem.SetConfig(target[0], target[1], rule[2]);
                                     }
                                 }
-                                else if ((strA == "<>") && (config3.ToLower().IndexOf(strArray2[1].ToLower()) != -1))
+                                else if ((op == "<>") && (current.ToLower().IndexOf(rule[1].ToLower()) != -1))
                                 {
-                                    Module.M.M_ConfigItem.SetConfig(strArray[0], strArray[1], strArray2[2]);
+                                    Module.M.M_ConfigItem.SetConfig(target[0], target[1], rule[2]);
                                 }
                             }
                             else
                             {
-                                Module.M.M_ConfigItem.SetConfig(strArray[0], strArray[1], strArray2[1]);
+                                Module.M.M_ConfigItem.SetConfig(target[0], target[1], rule[1]);
                             }
                         }
                     }
@@ -256,9 +256,9 @@ namespace Plugins.AutoUpdate
             this.uic.MessageUrl = config.GetConfig("Message", "MessageUrl", string.Empty);
             this.uic.MessageID = config.GetConfig("Message", "MessageID", 0);
             NameValueCollection configNode = config.GetConfigNode("Corel");
-            foreach (string str3 in configNode.Keys)
+            foreach (string key in configNode.Keys)
             {
-                this.uic.UpdateCore.Add(str3, configNode[str3]);
+                this.uic.UpdateCore.Add(key, configNode[key]);
             }
             this.CheckUpdateList(config, config.GetConfigNode("Main"), true);
             this.CheckUpdateList(config, config.GetConfigNode("Plugins"), false);
