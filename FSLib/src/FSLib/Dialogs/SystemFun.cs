@@ -26,7 +26,7 @@ namespace FSLib.Dialogs
             public IntPtr hInstApp;
             public IntPtr lpIDList;
             public string lpClass;
-            public IntPtr hekyClass;
+            public IntPtr hkeyClass;
             public uint dwHostkey;
             public IntPtr hIcon;
             public IntPtr hProcess;
@@ -53,7 +53,7 @@ namespace FSLib.Dialogs
             info.fMask = SEE_MASK_INVOKEIDLIST;
             // ShellExecuteEx uses cbSize to check the structure size, so it must be the marshalled
             // size.
-            info.cbSize = Convert.ToUInt32(Marshal.SizeOf((object)info));
+            info.cbSize = Convert.ToUInt32(Marshal.SizeOf(info));
             // The boolean result is not checked, so a failed call raises no exception here.
             ShellExecuteEx(ref info);
         }

@@ -20,8 +20,8 @@ namespace FSLib.Control.Forms
         bool _Processed;
         private int _PreviewBoxSize;
 
-        private Pen _lp;
-        private Pen _bp;
+        private Pen _linePen;
+        private Pen _boxPen;
 
         /// <summary>
         /// Grid geometry: an 11 x 11 grid of 10-pixel cells with 1-pixel lines between them, its
@@ -34,21 +34,21 @@ namespace FSLib.Control.Forms
         private int _boxSize = 10;
 
         /// <summary>
-        /// Set in BeginCap. tx and ty are the grid's pixel extent, and xz and yz are the client
-        /// coordinates of its centre lines, where the crosshair is drawn.
+        /// Set in BeginCap. gridWidth and gridHeight are the grid's pixel extent, and centerX and
+        /// centerY are the client coordinates of its centre lines, where the crosshair is drawn.
         /// </summary>
-        private int tx;
-        private int ty;
-        private int yz;
-        private int xz;
+        private int gridWidth;
+        private int gridHeight;
+        private int centerY;
+        private int centerX;
 
         public ScreenColorCap()
         {
             InitializeComponent();
             _lineColor = Color.Black;
             _boxColor = Color.RoyalBlue;
-            _lp = new Pen(_lineColor);
-            _bp = new Pen(_boxColor);
+            _linePen = new Pen(_lineColor);
+            _boxPen = new Pen(_boxColor);
         }
 
         [DllImport("gdi32.dll", EntryPoint = "BitBlt", ExactSpelling = true, CharSet = CharSet.Ansi, SetLastError = true)]
@@ -142,12 +142,12 @@ namespace FSLib.Control.Forms
             this.TopMost = true;
             this.tmr.Enabled = true;
 
-            // 11 cells of 10 px plus 12 lines make 11 * 11 + 1 = 122. So yz = 46 + 61 = 107 and xz
-            // = 12 + 61 = 73.
-            tx = _totalHeight * (_boxSize + 1) + 1;
-            ty = _totalWidth * (_boxSize + 1) + 1;
-            yz = Convert.ToInt32(baseY + tx / 2);
-            xz = Convert.ToInt32(baseX + ty / 2);
+            // 11 cells of 10 px plus 12 lines make 11 * 11 + 1 = 122. So centerY = 46 + 61 = 107
+            // and centerX = 12 + 61 = 73.
+            gridWidth = _totalHeight * (_boxSize + 1) + 1;
+            gridHeight = _totalWidth * (_boxSize + 1) + 1;
+            centerY = baseY + gridWidth / 2;
+            centerX = baseX + gridHeight / 2;
 
             if (_PreviewBoxSize == 0)
             {
@@ -197,11 +197,11 @@ namespace FSLib.Control.Forms
             {
                 // The colour setters change the pens directly, so a new colour shows on the next
                 // paint. _lineColor and _boxColor keep their initial values.
-                return this._bp.Color;
+                return this._boxPen.Color;
             }
             set
             {
-                _bp.Color = value;
+                _boxPen.Color = value;
             }
         }
 
@@ -209,11 +209,11 @@ namespace FSLib.Control.Forms
         {
             get
             {
-                return this._lp.Color;
+                return this._linePen.Color;
             }
             set
             {
-                _lp.Color = value;
+                _linePen.Color = value;
             }
         }
 
@@ -229,7 +229,6 @@ namespace FSLib.Control.Forms
             {
                 this.Location = ptLeftBottom;
             }
-            return;
         }
 
         private void ScreenColorCap_Paint(object sender, PaintEventArgs e)
@@ -241,18 +240,18 @@ namespace FSLib.Control.Forms
             {
                 // Line i sits at baseX + i * 11, so the 12 vertical lines run from x = 12 to x =
                 // 133 with 10-pixel cell interiors between them.
-                g.DrawLine(_lp, i * (_boxSize + 1) + baseX, baseY,
+                g.DrawLine(_linePen, i * (_boxSize + 1) + baseX, baseY,
                     i * (_boxSize + 1) + baseX, (_boxSize + 1) * _totalHeight - 1 + baseY);
             }
             //绘制横向的直线
             for (int i = 0; i <= _totalHeight; i++)
             {
-                g.DrawLine(_lp, baseX, baseY + i * (_boxSize + 1),
+                g.DrawLine(_linePen, baseX, baseY + i * (_boxSize + 1),
                     (_boxSize + 1) * _totalWidth - 1 + baseX, baseY + i * (_boxSize + 1));
             }
             // Outline of the preview box to the right of the grid. SetData fills its inside one
-            // pixel in, at baseX + tx + 11.
-            g.DrawRectangle(this._lp, new Rectangle(baseX + tx + 10, baseY, this._PreviewBoxSize + 1, this._PreviewBoxSize + 1));
+            // pixel in, at baseX + gridWidth + 11.
+            g.DrawRectangle(this._linePen, new Rectangle(baseX + gridWidth + 10, baseY, this._PreviewBoxSize + 1, this._PreviewBoxSize + 1));
             g.Dispose();
         }
 
@@ -264,15 +263,15 @@ namespace FSLib.Control.Forms
         public void SetData(int x, int y, Bitmap img)
         {
             //显示鼠标位置，优化
-            if ((_mlx == System.Windows.Forms.Control.MousePosition.X) &&
-                    (_mly == System.Windows.Forms.Control.MousePosition.Y))
+            if ((_mouseX == System.Windows.Forms.Control.MousePosition.X) &&
+                    (_mouseY == System.Windows.Forms.Control.MousePosition.Y))
             {
                 return;//鼠标没动
             }
 
-            this._mlx = System.Windows.Forms.Control.MousePosition.X;
-            this._mly = System.Windows.Forms.Control.MousePosition.Y;
-            this.ml.Text = "(" + this._mlx.ToString() + ", " + this._mly.ToString() + ")";
+            this._mouseX = System.Windows.Forms.Control.MousePosition.X;
+            this._mouseY = System.Windows.Forms.Control.MousePosition.Y;
+            this.ml.Text = "(" + this._mouseX.ToString() + ", " + this._mouseY.ToString() + ")";
 
             int i;
             int j;
@@ -284,8 +283,8 @@ namespace FSLib.Control.Forms
 
             // Top-left of the sampled 11 x 11 block, 5 pixels up and left of the pointer, so the
             // pointer's own pixel lands in the centre cell.
-            i = _mlx - (_totalWidth - 1) / 2;
-            j = _mly - (_totalHeight - 1) / 2;
+            i = _mouseX - (_totalWidth - 1) / 2;
+            j = _mouseY - (_totalHeight - 1) / 2;
             //依次绘制 横然格子 正方形
             for (int k = 0; k <= _totalWidth - 1; k++)
             {
@@ -293,24 +292,24 @@ namespace FSLib.Control.Forms
                 {
                     b = new SolidBrush(i + k < 0 || j + l < 0 || i + k >= img.Width || j + l >= img.Height ? this.BackColor : img.GetPixel(i + k, j + l));
                     // Cell (k, l) fills the 10 x 10 interior one pixel inside its grid lines.
-                    g.FillRectangle((Brush)b, new Rectangle(baseX + (k * (_boxSize + 1) + 1), baseY + (l * (_boxSize + 1) + 1), _boxSize, _boxSize));
+                    g.FillRectangle(b, new Rectangle(baseX + (k * (_boxSize + 1) + 1), baseY + (l * (_boxSize + 1) + 1), _boxSize, _boxSize));
                     b.Dispose();
                 }
             }
-            g.DrawLine(_bp, baseX - 5, yz, baseX + tx + 5, yz);
-            g.DrawLine(_bp, xz, baseY - 5, xz, baseY + ty + 5);
+            g.DrawLine(_boxPen, baseX - 5, centerY, baseX + gridWidth + 5, centerY);
+            g.DrawLine(_boxPen, centerX, baseY - 5, centerX, baseY + gridHeight + 5);
 
 
             //设置预览图的颜色
-            this._SelectColor = img.GetPixel(this._mlx, this._mly);
+            this._SelectColor = img.GetPixel(this._mouseX, this._mouseY);
             b = new SolidBrush(this._SelectColor);
-            g.FillRectangle(b, new Rectangle(baseX + tx + 11, baseY + 1, _PreviewBoxSize, _PreviewBoxSize));
+            g.FillRectangle(b, new Rectangle(baseX + gridWidth + 11, baseY + 1, _PreviewBoxSize, _PreviewBoxSize));
             b.Dispose();
             csrgb.Text = ColorHelper.TransFormColor2String(this._SelectColor, true);
             g.Dispose();
         }
-        private int _mlx;
-        private int _mly;
+        private int _mouseX;
+        private int _mouseY;
         private Color _SelectColor;
     }
 }

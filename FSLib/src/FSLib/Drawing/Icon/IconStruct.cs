@@ -12,7 +12,7 @@ namespace FSLib.Drawing.Icon
             public Byte bHeight;
             public Byte bColorCount;
             public Byte bReserved;
-            public Int16 wPalnes;
+            public Int16 wPlanes;
             public Int16 wBitCount;
             public Int32 dwBytesInRes;
             public Int32 dwImageOffSet;
