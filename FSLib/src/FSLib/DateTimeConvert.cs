@@ -20,8 +20,7 @@ namespace FSLib
         public static DateTime ToDateTime(FILETIME ft)
         {
             long l64Time = ((long)ft.dwHighDateTime << 32) + (uint)ft.dwLowDateTime;
-            DateTime dt = DateTime.FromFileTimeUtc(l64Time);
-            return dt;
+            return DateTime.FromFileTimeUtc(l64Time);
         }
     }
 }

@@ -67,8 +67,7 @@ namespace CookComputing.XmlRpc
         /// </summary>
         public override string ToString()
         {
-            string str = "Description : " + this.description;
-            return str;
+            return "Description : " + this.description;
         }
     }
 

@@ -33,7 +33,7 @@ namespace FSLib.IOHelper
         protected void Dispose(bool disposing)
         {
             Application.RemoveMessageFilter(this);
-            DragAcceptFiles(((IntPtr)handle).ToInt32(), false);
+            DragAcceptFiles(handle.ToInt32(), false);
         }
 
         public event FileDropedEventHandler FileDroped
@@ -54,17 +54,17 @@ namespace FSLib.IOHelper
             {
                 int FilesDroped, i;
                 StringBuilder fileName;
-                FilesDroped = DragQueryFile(((IntPtr)m.WParam).ToInt32(), -1, null, 0);
+                FilesDroped = DragQueryFile(m.WParam.ToInt32(), -1, null, 0);
                 fileName = new StringBuilder(256);
                 for (i = 0; i <= FilesDroped - 1; i++)
                 {
-                    DragQueryFile(((IntPtr)m.WParam).ToInt32(), i, fileName, 256);
+                    DragQueryFile(m.WParam.ToInt32(), i, fileName, 256);
                     if (FileDropedEvent != null)
                     {
                         FileDropedEvent.Invoke(fileName.ToString());
                     }
                 }
-                DragFinish(((IntPtr)m.WParam).ToInt32());
+                DragFinish(m.WParam.ToInt32());
 
             }
             return false;

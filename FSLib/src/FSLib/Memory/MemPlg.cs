@@ -54,11 +54,9 @@ namespace FSLib.Memory
         public static void CollectMemory(string ProcessName)
         {
             if (!IsWinNT()) return;
-            System.Diagnostics.Process pro;
             System.Diagnostics.Process[] pros = System.Diagnostics.Process.GetProcessesByName(ProcessName);
-            foreach (System.Diagnostics.Process item in pros)
+            foreach (System.Diagnostics.Process pro in pros)
             {
-                pro = item;
                 if (!pro.HasExited)
                 {
                     SetProcessWorkingSetSize(pro.Handle.ToInt32(), -1, -1);

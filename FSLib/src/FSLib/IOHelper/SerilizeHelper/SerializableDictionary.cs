@@ -21,8 +21,8 @@ namespace FSLib.IOHelper.SerilizeHelper
         /// </summary>
         public void ReadXml(System.Xml.XmlReader reader)
         {
-            XmlSerializer keyser=new XmlSerializer(typeof(TKey));
-            XmlSerializer vluser=new XmlSerializer(typeof(TValue));
+            XmlSerializer keySerializer=new XmlSerializer(typeof(TKey));
+            XmlSerializer valueSerializer=new XmlSerializer(typeof(TValue));
 
             // Checked before Read(): an empty root such as <GenericDictionary/> has no end
             // element, so returning here keeps the reader from consuming the next sibling.
@@ -35,10 +35,10 @@ namespace FSLib.IOHelper.SerilizeHelper
             while (reader.NodeType != System.Xml.XmlNodeType.EndElement)
             {
                 reader.ReadStartElement("Key");
-                TKey key = (TKey)keyser.Deserialize(reader);
+                TKey key = (TKey)keySerializer.Deserialize(reader);
                 reader.ReadEndElement();
                 reader.ReadStartElement("Value");
-                TValue value = (TValue)vluser.Deserialize(reader);
+                TValue value = (TValue)valueSerializer.Deserialize(reader);
                 reader.ReadEndElement();
                 // Add throws on a repeated key, so input that lists the same key twice fails the
                 // whole read.
@@ -55,17 +55,17 @@ namespace FSLib.IOHelper.SerilizeHelper
         /// </summary>
         public void WriteXml(System.Xml.XmlWriter writer)
         {
-            XmlSerializer keyser = new XmlSerializer(typeof(TKey));
-            XmlSerializer vluser = new XmlSerializer(typeof(TValue));
+            XmlSerializer keySerializer = new XmlSerializer(typeof(TKey));
+            XmlSerializer valueSerializer = new XmlSerializer(typeof(TValue));
 
             foreach (TKey key in this.Keys)
             {
                 writer.WriteStartElement("Key");
-                keyser.Serialize(writer, key);
+                keySerializer.Serialize(writer, key);
                 writer.WriteEndElement();
                 writer.WriteStartElement("Value");
                 TValue value = this[key];
-                vluser.Serialize(writer, value);
+                valueSerializer.Serialize(writer, value);
                 writer.WriteEndElement();
             }
         }

@@ -46,8 +46,7 @@ namespace FSLib.IOHelper.SerilizeHelper
             XmlSerializer fmt = new XmlSerializer(objType);
             // Rewinding first requires a seekable stream and always reads from the beginning.
             stream.Seek(0, SeekOrigin.Begin);
-            object o = fmt.Deserialize(stream);
-            return o;
+            return fmt.Deserialize(stream);
         }
     }
 }

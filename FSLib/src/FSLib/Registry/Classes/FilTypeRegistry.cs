@@ -40,8 +40,7 @@ namespace FSLib.Registry.Classes
         {
             try
             {
-                FileTypeRegistryInfo ftri = new FileTypeRegistryInfo(name);
-                return ftri;
+                return new FileTypeRegistryInfo(name);
             }
             catch (Exception)
             {
@@ -340,31 +339,30 @@ namespace FSLib.Registry.Classes
                         RegistryKey subkeyKey = keyShell.OpenSubKey(subkey);
                         ShellActionInfo info = new ShellActionInfo();
                         info.ActionName = subkey;
-                        info.IsDisabled = subkeyKey.GetValue("LegacyDisable", null) == null ? false : true;
+                        info.IsDisabled = subkeyKey.GetValue("LegacyDisable", null) != null;
                         info.IsDefault = string.Equals(subkey, this.DefaultShell, StringComparison.OrdinalIgnoreCase);
-                        ShellActionInfo shellActionInfo = info;
-                        shellActionInfo.ActionDescription = subkeyKey.GetValue(string.Empty, string.Empty) as string;
+                        info.ActionDescription = subkeyKey.GetValue(string.Empty, string.Empty) as string;
                         RegistryKey commandKey = subkeyKey.OpenSubKey("Command");
                         if (commandKey != null)
                         {
-                            shellActionInfo.ActionCommand = commandKey.GetValue(string.Empty, string.Empty) as string;
+                            info.ActionCommand = commandKey.GetValue(string.Empty, string.Empty) as string;
                             commandKey.Close();
                         }
                         else
                         {
-                            shellActionInfo.ActionCommand = string.Empty;
+                            info.ActionCommand = string.Empty;
                         }
                         commandKey = subkeyKey.OpenSubKey("DropTarget");
                         if (commandKey != null)
                         {
-                            shellActionInfo.DropTarget = commandKey.GetValue(string.Empty, string.Empty) as string;
+                            info.DropTarget = commandKey.GetValue(string.Empty, string.Empty) as string;
                             commandKey.Close();
                         }
                         else
                         {
-                            shellActionInfo.DropTarget = string.Empty;
+                            info.DropTarget = string.Empty;
                         }
-                        Shell.Add(subkey, shellActionInfo);
+                        Shell.Add(subkey, info);
                         subkeyKey.Close();
                     }
                     keyShell.Close();
