@@ -83,33 +83,15 @@ namespace CookComputing.Blogger
 }
 namespace CookComputing.Meerkat
 {
-    /// <summary>
-    /// ??
-    /// </summary>
     public struct Category
     {
-        /// <summary>
-        /// ?????
-        /// </summary>
         public int id;
-        /// <summary>
-        /// ????
-        /// </summary>
         [XmlRpcMember("title")]
         public string title;
     }
-    /// <summary>
-    /// Rss?å¬??
-    /// </summary>
     public struct Channel
     {
-        /// <summary>
-        /// ????
-        /// </summary>
         public int id;
-        /// <summary>
-        /// ???????: BBS ????
-        /// </summary>
         [XmlRpcMember("title")]
         public string title;
 
@@ -121,26 +103,12 @@ namespace CookComputing.Meerkat
     [XmlRpcUrl("http://www.oreillynet.com/meerkat/xml-rpc/server.php")]
     public interface IMeerkat
     {
-        /// <summary>
-        /// ????????
-        /// </summary>
         [XmlRpcMethod("meerkat.getCategories")]
         Category[] GetCategories();
-        /// <summary>
-        /// ??????å¬??
-        /// </summary>
-        /// <returns>?????å¬??</returns>
         [XmlRpcMethod("meerkat.getChannels")]
         Channel[] GetChannels();
-        /// <summary>
-        /// ??????????????å¬??
-        /// </summary>
-        /// <param name="id">!--???ID--</param>
         [XmlRpcMethod("meerkat.getChannelsByCategory")]
         Channel[] GetChannelsByCategory(int id);
-        /// <summary>
-        /// ????????
-        /// </summary>
         [XmlRpcMethod("meerkat.getItems")]
         Result[] GetItems(Recipe recipe);
     }

@@ -4,44 +4,20 @@ using Microsoft.Win32;
 
 namespace FSLib.Misc
 {
-    /// <summary>
-    /// ????Windows????????Cache???????
-    /// </summary>
     public class EnviroumentCache
     {
         public static string UserShellIconSizeKey = @"Control Panel\Desktop\WindowMetrics";
         public static string UserShellIconSizeKeyValue = @"Shell Icon Size";
-        /// <summary>
-        /// ??????
-        /// </summary>
         public const int HWND_BROADCAST = 0xFFFF;
-        /// <summary>
-        /// //?????£???????????????????Enviroument??????
-        /// </summary>
         public const int WM_WININICHANGE = 0x001A;
-        /// <summary>
-        /// ??????????????????????????
-        /// </summary>
         public const int SMTO_ABORTIFHUNG = 0x0002;
-        /// <summary>
-        /// ???????
-        /// </summary>
         public const int LF_FACESIZE = 32;
         public const int SPI_GETNONCLIENTMETRICS = 41;
         public const int SPI_SETNONCLIENTMETRICS = 42;
-        /// <summary>
-        /// ??????ini??
-        /// </summary>
         public const int SPIF_SENDWININICHANGE = 0x0002;
 
-        /// <summary>
-        /// ??ini?????
-        /// </summary>
         public const int SPIF_UPDATEINIFILE = 0x0001;
 
-        /// <summary>
-        /// ???DC?
-        /// </summary>
         public const int FW_DONTCARE = 0;
         public const int FW_THIN = 100;
         public const int FW_EXTRALIGHT = 200;
@@ -62,16 +38,10 @@ namespace FSLib.Misc
         [DllImport("user32", EntryPoint="SendMessageTimeoutA", CallingConvention=CallingConvention.StdCall, SetLastError=true, CharSet=CharSet.Ansi, ExactSpelling=true)]
         public static extern int SendMessageTimeout(int hwnd, int msg, int wParam, int lParam, int fuFlags, int uTimeout, int lpdwResult);
 
-        /// <summary>
-        /// ??
-        /// </summary>
         public static string Version
         {
             get { return "系统消息(当前仅重建图标缓存)发送工具 Ver 0.02 by 示例作者 [QQ:10000/E-mail:author@mail.example]"; }
         }
-        /// <summary>
-        /// ???????
-        /// </summary>
         public static bool RebuildIconCache()
         {
             // Opened writable because the value is changed twice below.

@@ -7,10 +7,8 @@ namespace FSLib.Web.Server.HttpServer
 {
     /// <summary>
     /// HTTP processer for file compression.
-    /// ???HTTP ?????????????????????Web???????????????Http?????????????
     /// </summary>
     /// <remarks>
-    /// ?Web.Config??????
     /// <httpHandlers>
     /// <add verb="*" path="*.css,*.htm,*.js" type="FSLib.Web.Server.HttpServer.FileCompression"/>
     /// </httpHandlers>
@@ -24,9 +22,6 @@ namespace FSLib.Web.Server.HttpServer
         string _file;
 
        
-        /// <summary>
-        /// ?????????????HTTP???????
-        /// </summary>
         public bool IsReusable
         {
             get
@@ -35,9 +30,6 @@ namespace FSLib.Web.Server.HttpServer
             }
         }
 
-        /// <summary>
-        /// ??HTTP??
-        /// </summary>
         /// <param name="context"></param>
         public void ProcessRequest(HttpContext context) 
         {
@@ -51,14 +43,13 @@ namespace FSLib.Web.Server.HttpServer
         {
             // Public caching lets server and downstream caches reuse one response per distinct "u"
             // value and encoding.
-            _response.Cache.SetCacheability(HttpCacheability.Public);//??????
-            _response.Cache.SetOmitVaryStar(true);//???????
-            _response.Cache.SetValidUntilExpires(true);//???????????false??????????????????????????????????????????????
-            _response.Cache.VaryByParams["u"] = true;//??"u"????????? ne: index.aspx?u=123
+            _response.Cache.SetCacheability(HttpCacheability.Public);
+            _response.Cache.SetOmitVaryStar(true);
+            _response.Cache.SetValidUntilExpires(true);
+            _response.Cache.VaryByParams["u"] = true;
             // One URL returns gzip or plain bytes depending on this header, so cached copies must
             // be kept apart by it.
             _response.Cache.VaryByHeaders["Accept-encoding"] = true;
-            //????????????????????
 
             string filepath = _request.QueryString["u"];
             // Answers 404 when "u" is empty, the decoded and mapped file does not exist, or its
