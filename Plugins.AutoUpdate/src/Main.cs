@@ -37,13 +37,13 @@ namespace Plugins.AutoUpdate
         {
             this.rc = new RibbonControl();
             base.AddRibbonTab(this.rc.rbAutoUpdate);
-            this.rc.btnCheckUpdate.Click += delegate (object a, EventArgs b) {
+            this.rc.btnCheckUpdate.Click += delegate (object sender, EventArgs e) {
                 this.checkForUpdate(true);
             };
-            this.rc.btnAboutUpdate.Click += delegate (object a, EventArgs b) {
+            this.rc.btnAboutUpdate.Click += delegate (object sender, EventArgs e) {
                 MessageBox.Show("飞鸽传书 高级版 自动更新插件 by 示例作者 @ 2008年1月20日 , for..for...for...for Who I want for :-)");
             };
-            this.rc.btnConfigAutoUpdate.Click += delegate (object a, EventArgs b) {
+            this.rc.btnConfigAutoUpdate.Click += delegate (object sender, EventArgs e) {
                 new Plugins.AutoUpdate.Dialog.UpdateConfig().ShowDialog();
             };
         }

@@ -49,11 +49,10 @@ namespace FSLib.Web.Server
                 // Each key is a pattern and its value is the target format.
                 foreach (string key in config.AllKeys)
                 {
-                    string rule = key;
                     // 在查找规则中以忽略大小写的方式设置单行模式且使用固定文化习惯  
-                    Regex regex = new Regex(rule, RegexOptions.CultureInvariant | RegexOptions.IgnoreCase | RegexOptions.Singleline);
+                    Regex regex = new Regex(key, RegexOptions.CultureInvariant | RegexOptions.IgnoreCase | RegexOptions.Singleline);
                     // 缓存规则和表达式的对照关系
-                    map.Add(regex, config[rule]);
+                    map.Add(regex, config[key]);
                 }
                 // 重写规则被缓存到Cache对象里，  
                 // 当下次寻找时会被优先查找缓存里的部分数据。  
@@ -68,9 +67,8 @@ namespace FSLib.Web.Server
                 string newPath = null;
                 // The first matching pattern wins, in dictionary enumeration order rather than a
                 // configured priority.
-                foreach (var item in map.Keys)
+                foreach (Regex regex in map.Keys)
                 {
-                    var regex = item;
                     // RawUrl includes the application path and query string, so patterns are
                     // matched against both.
                     match = regex.Match(requestedPath);
@@ -118,9 +116,8 @@ namespace FSLib.Web.Server
             NameValueCollection config = new NameValueCollection();
 
             // 从web.config里读取配置信息并存入后来的容器对象里  
-            foreach (XmlNode one in section.ChildNodes)
+            foreach (XmlNode node in section.ChildNodes)
             {
-                XmlNode node = one;
                 if (node.Name == "add")
                 {
                     string regex = null;
