@@ -242,14 +242,12 @@ namespace FSLib.Value.String
         public static string Join(object[] obj, string spliter)
         {
             StringBuilder sb = new StringBuilder();
-            object rt;
             bool first = true;
             foreach (object item in obj)
             {
-                rt = item;
                 if (!first) sb.Append(spliter);
                 first = false;
-                sb.Append(rt.ToString());
+                sb.Append(item.ToString());
             }
             return sb.ToString();
         }

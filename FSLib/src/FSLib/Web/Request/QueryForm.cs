@@ -111,9 +111,8 @@ namespace FSLib.Web.Request
             // search on the lowered key, so Filter "page" drops both "page" and "pa".
             Filter = "|" + Filter + "|";
             Filter = Filter.ToLower();
-            foreach (string s in System.Web.HttpContext.Current.Request.QueryString.Keys)
+            foreach (string LocalParm in System.Web.HttpContext.Current.Request.QueryString.Keys)
             {
-                string LocalParm = s;
                 // The value comes from Request.Params, which merges query, form, cookie and server
                 // values. Each pair ends with "&", so the result keeps a trailing "&".
                 if (LocalParm != null && Filter.IndexOf(LocalParm.ToLower()) == -1) { SourceURL += LocalParm + "=" + System.Web.HttpContext.Current.Server.UrlEncode(System.Web.HttpContext.Current.Request.Params[LocalParm]) + "&"; }
